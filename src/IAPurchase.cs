@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using CCMath;
 
 
 public class IAPurchase : MonoBehaviourSingleton<IAPurchase>

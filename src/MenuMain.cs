@@ -235,7 +235,7 @@ public class MenuMain : MenuBase
 
 		// The challenge badge is hidden only when all three player types are below the limit. One
 		// type at or above the limit leaves it as it is.
-		if (MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_HIT) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_MOVE) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_SERVE) < Declaration.CHALLENGE_TOUR_LIMIT)
+		if (MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(1) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(2) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(3) < Declaration.CHALLENGE_TOUR_LIMIT)
 		{
 			MonoBehaviourSingleton<MenuLogic>.Instance.MenuChallenge.ChallenegNotify.SetActive(false);
 		}
@@ -363,7 +363,7 @@ public class MenuMain : MenuBase
 				timerCheckCh--;
 				MonoBehaviourSingleton<MenuLogic>.Instance.MenuChallenge.UpdateNotify();
 				
-				if (MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_HIT) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_MOVE) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(InputController.TYPE_PLAYER.P_SERVE) < Declaration.CHALLENGE_TOUR_LIMIT)
+				if (MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(1) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(2) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(3) < Declaration.CHALLENGE_TOUR_LIMIT)
 				{
 					MonoBehaviourSingleton<MenuLogic>.Instance.MenuChallenge.ChallenegNotify.SetActive(false);
 				}

@@ -1164,6 +1164,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         this.tournament.RefreshBalance(true);
         // Friendly invite matches do not advance the tournament, so WonMatch is not called for
         // them.
+        this.wonCup = false;
         if (this.gameLogic.Type != GameLogic.GAME_TYPE.G_MULTI || ServerMultiLogic.Instance.MatchInvite != ServerMultiLogic.MATCH_TYPE.MM_INVITE)
         {
             this.wonCup = this.tournament.WonMatch();

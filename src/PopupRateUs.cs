@@ -70,6 +70,7 @@ public class PopupRateUs : MonoBehaviourSingleton<PopupRateUs>
 
     public void ClickYes()
     {
+        HardwareButtonService.RemoveListener(ClickLater);
         PersistenceData.Instance.SaveData.RateUs = 1;
         PersistenceData.Instance.Save();
         MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
@@ -104,6 +105,7 @@ public class PopupRateUs : MonoBehaviourSingleton<PopupRateUs>
 
     public void ClickNo()
     {
+        HardwareButtonService.RemoveListener(ClickLater);
         PersistenceData.Instance.SaveData.RateUs = -1;
         PersistenceData.Instance.Save();
         MonoBehaviourSingleton<SndManager>.Instance.PlayTap();

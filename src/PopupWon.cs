@@ -66,7 +66,7 @@ public class PopupWon : MonoBehaviour
 		}
 		else if (tournament.Id == 3)
 		{
-			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_DUBAI);
+			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_PARIS);
 		}
 		else if (tournament.Id == 4)
 		{
@@ -74,7 +74,7 @@ public class PopupWon : MonoBehaviour
 		}
 		else if (tournament.Id == 5)
 		{
-			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_SYDNEY);
+			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_MOSCOW);
 		}
 		else if (tournament.Id == 6)
 		{
@@ -86,7 +86,7 @@ public class PopupWon : MonoBehaviour
 		}
 		else if (tournament.Id == 8)
 		{
-			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_MOSCOW);
+			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_SYDNEY);
 		}
 		else if (tournament.Id == 9)
 		{
@@ -98,7 +98,7 @@ public class PopupWon : MonoBehaviour
 		}
 		else if (tournament.Id == 11)
 		{
-			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_PARIS);
+			SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(Declaration.GC_ACHIV_T_DUBAI);
 		}
 		else if (tournament.Id == 200)
 		{

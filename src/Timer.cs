@@ -259,7 +259,7 @@ public class Timer : MonoBehaviour
 			{
 				num = 40f;
 			}
-			if (MenuDebug.PLAYSELF && MenuDebug.PLAYSELF_LOWSCORE)
+			if (MenuDebug.PLAYSELF_LOWSCORE)
 			{
 				num = 1f;
 			}

@@ -26,6 +26,7 @@ public class Tournament
 	/// -1 is locked, 0 is open and 1 is won, as used by the unlock and ranking counts.
 	/// </summary>
 	public int Status;
+	public const int T_LOCKED = -1;
 
 	public int IdPrize;
 
