@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public abstract class ASingleton<T> : MonoBehaviourSingleton<T> where T : MonoBehaviour
+{
+}

@@ -1,0 +1,10 @@
+public class BirdManager : MonoBehaviourSingleton<BirdManager>
+{
+	public void StartMatch(Tournament t)
+	{
+	}
+
+	public void ResetPool()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+public class CloudManager : MonoBehaviourSingleton<CloudManager>
+{
+	public void StartMatch(Tournament t)
+	{
+	}
+
+	public void ResetPool()
+	{
+	}
+}

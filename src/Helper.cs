@@ -1,0 +1,7 @@
+public static class Helper
+{
+	public static bool IsWeakDevice()
+	{
+		return false;
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// The shop: buys a character product (index into IAPurchase.ProductArry) and restores purchases.
+/// </summary>
+public class MenuCharacter : MenuBase
+{
+	public override void Awake()
+	{
+		base.Awake();
+		transform.localPosition = new Vector3(0, 0, 0);
+	}
+
+	public override void Open()
+	{
+		base.Open();
+		HardwareButtonService.AddListener(ClickExit);
+	}
+
+	public override void Close()
+	{
+		base.Close();
+		HardwareButtonService.RemoveListener(ClickExit);
+	}
+
+	public void ClickBuy(int index)
+	{
+		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
+		MonoBehaviourSingleton<IAPurchase>.Instance.BuyProduct(index);
+	}
+
+	public void ClickRestore()
+	{
+		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
+		MonoBehaviourSingleton<IAPurchase>.Instance.RestorePurchases();
+	}
+
+	public void ClickExit()
+	{
+		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
+		MenuLogic.SwitchMenu(MenuLogic.MENU_TYPE.M_MAIN);
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Shown before the first Facebook login; accepting starts the login.
+/// </summary>
+public class PopupFBDisclaimer : MonoBehaviourSingleton<PopupFBDisclaimer>
+{
+	public void Show()
+	{
+		transform.localPosition = Vector3.zero;
+		gameObject.SetActive(true);
+		HardwareButtonService.AddListener(Close);
+	}
+
+	public void Close()
+	{
+		HardwareButtonService.RemoveListener(Close);
+		transform.localPosition = Declaration.TRASH;
+		gameObject.SetActive(false);
+	}
+
+	public void ClickAccept()
+	{
+		Close();
+		MonoBehaviourSingleton<FBLogic>.Instance.Login();
+	}
+}
