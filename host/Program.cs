@@ -69,6 +69,8 @@ public static class Program
 		string name = w.Length > 1 ? w[1] : "";
 		int dot = name.LastIndexOf('.');
 		string type = dot > 0 ? name.Substring(0, dot) : name, method = name.Substring(dot + 1);
+		// The UI camera switched to 2D events (the purchase overlay) hits none of the 3D UI: no touch gets through.
+		if (UnityEngine.Object.FindObjectsOfType<UICamera>().Any(c => c.eventType == UICamera.EventType.UI_2D)) { Console.WriteLine("press: touches blocked"); return; }
 		bool wired = false;
 		foreach (Scenes.Wired b in Scenes.Buttons)
 		{
@@ -138,7 +140,8 @@ public static class Program
 			if (lab != null) extra += " \"" + lab.text + "\"";
 			TextMesh tm = go.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) extra += " \"" + tm.text + "\"";
-			if (go.GetComponent<PadButton>() != null) extra += " [button]";
+			PadButton pad = go.GetComponent<PadButton>();
+			if (pad != null) extra += pad.IsActive ? " [button, focus]" : " [button]";
 			Timer timer = go.GetComponent<Timer>();
 			if (timer != null)
 				extra += string.Format(CultureInfo.InvariantCulture, " timer line z={0:0.##} window z=[{1:0.##},{2:0.##}]",

@@ -305,7 +305,7 @@ public static class Scenes
 
 		MenuEndless me = Menu<MenuEndless>("MenuEndless", ui, ml);
 		Transform et = me.transform;
-		me.ScrollView = Add<UIScrollView>("ScrollView", et);
+		me.ScrollView = Add<UIScrollView>("ScrollView", Go("Scroll", et).transform);
 		me.Grid = Add<UIGrid>("Grid", me.ScrollView.transform);
 		me.TxtScore = Label("TxtScore", et);
 		SliderResize sr = Add<SliderResize>("Slider", et);
@@ -339,6 +339,7 @@ public static class Scenes
 		Btn("BtnDebug", mc.transform, mc, "ClickDebug");
 		ScrollCreditsAnim sca = Add<ScrollCreditsAnim>("Scroll", mc.transform);
 		sca.container = Go("Container", sca.transform);
+		sca.speedVec = new Vector3(0, 40f, 0);
 		MenuDebug md = Add<MenuDebug>("MenuDebug", mc.transform);
 		mc.MenuDebug = md;
 		md.TxtBtnPlayMode = Add<UnityEngine.UI.Text>("TxtBtnPlayMode", md.transform);
@@ -354,7 +355,7 @@ public static class Scenes
 		ml.MenuAbout = Menu<MenuAbout>("MenuAbout", ui, ml);
 		ml.MenuCharacter = Menu<MenuCharacter>("MenuCharacter", ui, ml);
 		ml.MenuChallenge = Menu<MenuChallenge>("MenuChallenge", ui, ml);
-		ml.MenuChallenge.ChallenegNotify = Go("ChallengeNotify", mt);
+		ml.MenuChallenge.ChallenegNotify = Go("ChallengeNotify", mm.BtnChallenge.transform);
 		ml.MenuMultiplayer = Menu<MenuMultiplayer>("MenuMultiplayer", ui, ml);
 		ml.MenuTableMultiplayer = Menu<MenuTableMultiplayer>("MenuTableMultiplayer", ui, ml);
 
@@ -371,11 +372,14 @@ public static class Scenes
 		ml.PopupQuestion2Season = Add<PopupQuestion2Season>("PopupQuestion2Season", ui);
 		Add<PopupRateUs>("PopupRateUs", ui);
 		Add<PopupFBDisclaimer>("PopupFBDisclaimer", ui);
-		Add<TipChallenge>("TipChallenge", ui);
+		TipChallenge tip = Add<TipChallenge>("TipChallenge", ui);
+		PadButton tipClose = Add<PadButton>("BtnClose", tip.transform);
+		tipClose.onClick.Add(new EventDelegate(() => tip.Close()));
+		Buttons.Add(new Wired { Button = tipClose, Target = tip, Method = "Close" });
 		Add<TipNewSeason>("TipNewSeason", ui);
 		Add<TipRanking>("TipRanking", ui);
 		Add<TipMultiplayer>("TipMultiplayer", ui);
-		foreach (MonoBehaviour p in new MonoBehaviour[] { ml.PopupPromo, ml.PopupCharacter, ml.PopupInfo, ml.PopupSave, ml.PopupLanguage, ml.PopupQuestion, ml.PopupQuit, ml.PopupQuestion2Season })
+		foreach (MonoBehaviour p in new MonoBehaviour[] { ml.PopupPromo, ml.PopupCharacter, ml.PopupInfo, ml.PopupLanguage, ml.PopupQuestion, ml.PopupQuit, ml.PopupQuestion2Season })
 			p.gameObject.SetActive(false);
 
 		foreach (GameObject g in built.ToArray())

@@ -841,6 +841,11 @@ public class IAPurchase : MonoBehaviourSingleton<IAPurchase>
 				{					
 					PersistenceData.Instance.SaveData.UnlockCharacter(57, false, true);
 				}
+				else if(ProductArry.IndexOf(productId) >= ProductArry.IndexOf(DeclarationsInApp.IAP_3_UNLOCK_PAMELA))
+				{
+					// Season 3 (58-87), mapped in ProductArry order as OnPurchaseFlowFinishedAction maps them.
+					PersistenceData.Instance.SaveData.UnlockCharacter(ProductArry.IndexOf(productId) + 8, false, true);
+				}
 				
 				
 

@@ -24,7 +24,7 @@ public class MenuChallenge : MenuBase
 			List<int> locked = PersistenceData.Instance.SaveData.GetLockCostume();
 			if (locked.Count == 0)
 				return 0;
-			return locked[PersistenceData.Instance.SaveData.ChallengeData.challengeId % locked.Count];
+			return locked[0];
 		}
 	}
 

@@ -1,16 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Pause panel. IN_USE stays true through the frame it closes in, so the closing tap is not a strike.
+/// Pause panel. IN_USE stays true through the frame it closes in and the next, so the closing tap is not a strike.
 /// </summary>
 public class MenuPause : MonoBehaviour
 {
 	private static MenuPause last;
 	private int closedFrame = -1;
+	private float scale = 1f;
 
 	public static bool IN_USE
 	{
-		get { return last != null && (last.gameObject.activeSelf || Time.frameCount <= last.closedFrame); }
+		get { return last != null && (last.gameObject.activeSelf || Time.frameCount <= last.closedFrame + 1); }
 	}
 
 	public void Show()
@@ -19,12 +20,15 @@ public class MenuPause : MonoBehaviour
 			return;
 		last = this;
 		gameObject.SetActive(true);
+		scale = Time.timeScale;
 		Time.timeScale = 0f;
 	}
 
+	// Resume keeps a freeze that was on before the pause (the tutorial's); quit always runs time again.
 	public void ClickResume()
 	{
 		close();
+		Time.timeScale = scale;
 	}
 
 	public void ClickQuit()

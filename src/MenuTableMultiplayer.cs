@@ -45,6 +45,7 @@ public class MenuTableMultiplayer : MenuBase
 	{
 		base.Close();
 		savePending = false;
+		opponentReady = false;
 		HardwareButtonService.RemoveListener(ClickExit);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Ultimate Mobile billing plug-in (UM_*): connects on a later frame; a purchase fails (unpaid) unless a test marked the product.
+// Stand-in for the Ultimate Mobile billing plug-in (UM_*): connects on a later frame; a purchase answers 30 frames later and fails (unpaid) unless a test marked the product.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,7 +58,8 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager> {
 		Console.WriteLine("purchase " + productId + ": " + (paid ? "paid" : "unpaid"));
 		UM_PurchaseResult r = new UM_PurchaseResult { isSuccess = paid, product = p, ResponceCode = paid ? 0 : 1 };
 		if (paid) r.Google_PurchaseInfo = new UM_GooglePurchaseInfo { token = "token-" + productId, signature = "signature-" + productId };
-		Engine.Later(1, () => { if (OnPurchaseFlowFinishedAction != null) OnPurchaseFlowFinishedAction(r); });
+		// The store's dialog stays up for half a second of unscaled frames before it answers.
+		Engine.Later(30, () => { if (OnPurchaseFlowFinishedAction != null) OnPurchaseFlowFinishedAction(r); });
 	}
 
 	public void RestorePurchases() {
