@@ -233,8 +233,8 @@ public class MenuMain : MenuBase
 
 		MonoBehaviourSingleton<MenuLogic>.Instance.MenuChallenge.UpdateNotify();
 
-		// The challenge badge is hidden only when all three player types are below the limit. One
-		// type at or above the limit leaves it as it is.
+		// The challenge badge is hidden only when all three seasons are below the limit. One
+		// season at or above the limit leaves it as it is.
 		if (MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(1) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(2) < Declaration.CHALLENGE_TOUR_LIMIT && MonoBehaviourSingleton<TournamentLogic>.Instance.GetUnlockTournamets(3) < Declaration.CHALLENGE_TOUR_LIMIT)
 		{
 			MonoBehaviourSingleton<MenuLogic>.Instance.MenuChallenge.ChallenegNotify.SetActive(false);
