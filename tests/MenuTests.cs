@@ -90,10 +90,15 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ArrowKeysMoveTheMainMenuFocusAndTheRemoteOkPressesIt()
+	public void ArrowKeysAndSwipesMoveTheMainMenuFocusAndTheRemoteOkPressesIt()
 	{
 		World.Start();
-		World.Do("key UpArrow", "key UpArrow", "key RightArrow");
+		UnityEngine.Input.SimulateTouch(new UnityEngine.Vector2(540, 960));
+		UnityEngine.Engine.Step();
+		UnityEngine.Input.SimulateTouch(new UnityEngine.Vector2(560, 1300), UnityEngine.TouchPhase.Ended);
+		UnityEngine.Engine.Step();
+		Assert.True(Main.BtnRandom.IsActive && !Main.BtnPlay.IsActive);
+		World.Do("key DownArrow", "key UpArrow", "key UpArrow", "key RightArrow");
 		Assert.True(Main.BtnShortsRight.IsActive && !Main.BtnPlay.IsActive);
 		World.Do("button B");
 		Assert.True(World.IsOpen<MenuMain>());

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool GetButtonDown(string name) => buttons.Contains(name);
 
-		public static void SimulateTouch(Vector2 pixelPos) => nextTouches.Add(new Touch { fingerId = nextTouches.Count, position = pixelPos, phase = TouchPhase.Began });
+		public static void SimulateTouch(Vector2 pixelPos, TouchPhase phase = TouchPhase.Began) => nextTouches.Add(new Touch { fingerId = nextTouches.Count, position = pixelPos, phase = phase });
 		public static void SimulateKey(KeyCode k) => nextDown.Add(k);
 		public static void SimulateButton(string name) => nextButtons.Add(name);
 
