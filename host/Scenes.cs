@@ -41,11 +41,9 @@ public static class Scenes
 		return Go(name, parent, x, y, z).AddComponent<T>();
 	}
 
-	static UILabel Label(string name, Transform parent, string text = "")
+	static UILabel Label(string name, Transform parent)
 	{
-		UILabel l = Add<UILabel>(name, parent);
-		l.text = text;
-		return l;
+		return Add<UILabel>(name, parent);
 	}
 
 	// A button on the screen whose tap runs target.method (a public parameterless method).

@@ -15,7 +15,6 @@ public class ChallengeData
 	public int challengeId
 	{
 		get { Roll(); return id; }
-		set { id = value; }
 	}
 
 	private void Roll()

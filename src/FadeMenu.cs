@@ -6,9 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FadeMenu : MonoBehaviour
 {
-	public float Alpha;
-	public Color FadeColor = Color.black;
-
+	private float alpha;
 	private float target;
 	private float speed;
 	private Action onDone;
@@ -16,18 +14,17 @@ public class FadeMenu : MonoBehaviour
 
 	public void FadeOut(Action onDone, Color color, float speed)
 	{
-		start(onDone, color, speed, 1f);
+		start(onDone, speed, 1f);
 	}
 
 	public void FadeIn(Action onDone, Color color, float speed)
 	{
-		start(onDone, color, speed, 0f);
+		start(onDone, speed, 0f);
 	}
 
-	private void start(Action done, Color color, float spd, float to)
+	private void start(Action done, float spd, float to)
 	{
 		onDone = done;
-		FadeColor = color;
 		speed = spd;
 		target = to;
 		running = true;
@@ -38,10 +35,10 @@ public class FadeMenu : MonoBehaviour
 		if (!running)
 			return;
 		float step = speed * Time.unscaledDeltaTime;
-		Alpha = Alpha <= target ? Alpha + step : Alpha - step;
-		if (Alpha >= 1f || Alpha <= 0f)
+		alpha = alpha <= target ? alpha + step : alpha - step;
+		if (alpha >= 1f || alpha <= 0f)
 		{
-			Alpha = target;
+			alpha = target;
 			running = false;
 			Action done = onDone;
 			onDone = null;

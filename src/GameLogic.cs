@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Starts matches and keeps the court and crowd looks (no effects).
-/// </summary>
+// Starts matches; the court and crowd looks are not drawn here.
 public class GameLogic : MonoBehaviour
 {
 	public enum GAME_TYPE
@@ -19,11 +17,6 @@ public class GameLogic : MonoBehaviour
 	[HideInInspector]
 	public bool PlaySelf;
 
-	[HideInInspector]
-	public int IdField, IdBg, IdTribune;
-	[HideInInspector]
-	public bool PeopleHappy, Flash;
-
 	public void StartTournament(Tournament t)
 	{
 		MonoBehaviourSingleton<MindBeh>.Instance.StartTournament(this, t);
@@ -36,19 +29,15 @@ public class GameLogic : MonoBehaviour
 
 	public void PrepareFieldEviro(Tournament t)
 	{
-		IdField = t.IdField;
-		IdBg = t.IdBg;
-		IdTribune = t.IdTribune;
 	}
 
 	public void PrepareFieldEviroMulti(Tournament t)
 	{
-		PrepareFieldEviro(t);
 		MonoBehaviourSingleton<MindBeh>.Instance.FieldMan.Clean();
 	}
 
-	public void ResetPeople() { PeopleHappy = false; }
-	public void HappyPeople() { PeopleHappy = true; }
-	public void CleanTribune() { PeopleHappy = false; Flash = false; }
-	public void FlashActive(bool active) { Flash = active; }
+	public void ResetPeople() { }
+	public void HappyPeople() { }
+	public void CleanTribune() { }
+	public void FlashActive(bool active) { }
 }

@@ -15,7 +15,7 @@ public class InputController : MonoBehaviour
 		SWIPE_RIGHT
 	}
 
-	public static float SWIPE_MIN = 100f;
+	private const float SWIPE_MIN = 100f;
 
 	private Vector2 touchStart;
 

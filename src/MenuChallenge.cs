@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MenuChallenge : MenuBase
 {
-	public const int CHALLENGE_TOUR_ID = 100;
+	private const int CHALLENGE_TOUR_ID = 100;
 
 	public GameObject ChallenegNotify;
 	public UILabel TxtPrize;

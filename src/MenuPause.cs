@@ -14,10 +14,14 @@ public class MenuPause : MonoBehaviour
 		get { return last != null && (last.gameObject.activeSelf || Time.frameCount <= last.closedFrame + 1); }
 	}
 
+	// Show is the match's back listener, so back on the open panel resumes.
 	public void Show()
 	{
 		if (gameObject.activeSelf)
+		{
+			ClickResume();
 			return;
+		}
 		last = this;
 		gameObject.SetActive(true);
 		scale = Time.timeScale;

@@ -65,8 +65,8 @@ public class MenuTable : MenuBase
 	}
 
 	/// <summary>
-	/// MenuTournament opens this screen after CloseTourMenu, so MenuLogic may hold no current menu:
-	/// CloseMenu would fail, and the table closes itself and hides the offers instead.
+	/// The table closes itself and hides the offers, so MenuLogic keeps it as its (closed) menu during
+	/// the match: an invite accepted mid-match closes it through CloseMenu.
 	/// </summary>
 	private void afterGoToTournament()
 	{

@@ -67,8 +67,8 @@ public class MenuTournament : MenuBase
 		if (t.Status == Tournament.T_LOCKED)
 			return;
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
-		MenuLogic.CloseTourMenu();
-		MenuLogic.MenuTable.OpenWithTournament(t, false);
+		// As after a match: MenuLogic then knows the table as its menu (an accepted invite closes it).
+		MenuLogic.LunchTableLose(t);
 	}
 
 	public void ClickRanked()

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown before the first Facebook login; accepting starts the login.
-/// </summary>
 public class PopupFBDisclaimer : MonoBehaviourSingleton<PopupFBDisclaimer>
 {
 	public void Show()
@@ -17,11 +14,5 @@ public class PopupFBDisclaimer : MonoBehaviourSingleton<PopupFBDisclaimer>
 		HardwareButtonService.RemoveListener(Close);
 		transform.localPosition = Declaration.TRASH;
 		gameObject.SetActive(false);
-	}
-
-	public void ClickAccept()
-	{
-		Close();
-		MonoBehaviourSingleton<FBLogic>.Instance.Login();
 	}
 }

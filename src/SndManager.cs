@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Silent: keeps which theme and ambience would play.
-/// </summary>
+// Silent.
 public class SndManager : MonoBehaviour
 {
 	public enum THEME_TYPE
@@ -11,38 +9,12 @@ public class SndManager : MonoBehaviour
 		GAMEPLAY
 	}
 
-	[HideInInspector]
-	public bool Started;
-	[HideInInspector]
-	public THEME_TYPE Theme;
-	[HideInInspector]
-	public bool ThemeOn;
-	[HideInInspector]
-	public bool AudioUSA;
-
-	public void StartManually() { Started = true; }
-
-	public void PlayTheme(THEME_TYPE type)
-	{
-		Theme = type;
-		ThemeOn = true;
-	}
-
-	public void ThemeSilence(THEME_TYPE type)
-	{
-		if (Theme == type)
-			ThemeOn = false;
-	}
-
-	public void PlayAudioUSA(int tournamentId) { AudioUSA = WeatherManager.IsUSA(tournamentId); }
-	public void StopAudioUSA() { AudioUSA = false; }
-
-	public void AllSndRemove()
-	{
-		ThemeOn = false;
-		AudioUSA = false;
-	}
-
+	public void StartManually() { }
+	public void PlayTheme(THEME_TYPE type) { }
+	public void ThemeSilence(THEME_TYPE type) { }
+	public void PlayAudioUSA(int tournamentId) { }
+	public void StopAudioUSA() { }
+	public void AllSndRemove() { }
 	public void PlayTap() { }
 	public void PlayBallShootUp() { }
 	public void PlayBallShootDown() { }

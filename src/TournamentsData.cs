@@ -71,7 +71,6 @@ public class TournamentsData
 		{
 			MultiOpponents.Add(null);
 		}
-		OpenSeasons();
 	}
 
 	private static List<Tournament> Season(List<Tournament> old, int season)
@@ -105,28 +104,12 @@ public class TournamentsData
 		return list;
 	}
 
-	// A season's first cup opens once the previous season's last cup is won.
-	private void OpenSeasons()
-	{
-		OpenNext(TourArr, TourWeatherArr);
-		OpenNext(TourWeatherArr, TourUSAArr);
-	}
-
-	private static void OpenNext(List<Tournament> prev, List<Tournament> next)
-	{
-		if (prev[prev.Count - 1].Status == 1 && next[0].Status == -1)
-		{
-			next[0].Status = 0;
-		}
-	}
-
 	public void Prepare()
 	{
 	}
 
 	public int GetWonTournamentsCount()
 	{
-		OpenSeasons();
 		return TourArr.FindAll(t => t.Status == 1).Count + TourWeatherArr.FindAll(t => t.Status == 1).Count + TourUSAArr.FindAll(t => t.Status == 1).Count;
 	}
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SupersonicError { public string Description = ""; }
+public class SupersonicError { }
 
 public class SupersonicPlacement {
 	string placement, reward;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum InAppPurchaseState { Purchased, Restored, Deferred, Failed }
+public enum InAppPurchaseState { Restored }
 
 public class UM_InAppProduct {
 	public string id, AndroidId;
@@ -60,9 +60,5 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager> {
 		if (paid) r.Google_PurchaseInfo = new UM_GooglePurchaseInfo { token = "token-" + productId, signature = "signature-" + productId };
 		// The store's dialog stays up for half a second of unscaled frames before it answers.
 		Engine.Later(30, () => { if (OnPurchaseFlowFinishedAction != null) OnPurchaseFlowFinishedAction(r); });
-	}
-
-	public void RestorePurchases() {
-		Engine.Later(1, () => { if (OnPurchasesRestoreFinishedAction != null) OnPurchasesRestoreFinishedAction(new UM_BaseResult { isSuccess = true }); });
 	}
 }

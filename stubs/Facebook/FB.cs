@@ -8,9 +8,6 @@ namespace Facebook.Unity
 
 	public interface IResult
 	{
-		bool Cancelled { get; }
-
-		string Error { get; }
 	}
 
 	public interface IAppInviteResult : IResult
@@ -19,15 +16,6 @@ namespace Facebook.Unity
 
 	public class CancelledResult : IAppInviteResult
 	{
-		public bool Cancelled
-		{
-			get { return true; }
-		}
-
-		public string Error
-		{
-			get { return null; }
-		}
 	}
 
 	public static class FB

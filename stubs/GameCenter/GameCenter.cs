@@ -15,8 +15,8 @@ public class GameCenter_RTM : ISN_Singleton<GameCenter_RTM> {
 
 public class GK_RTM_Match { public int ExpectedPlayerCount; }
 public class GK_Player { public string Alias, Id; }
-public enum GK_PlayerConnectionState { Unknown, Connected, Disconnected }
-public enum GK_MatchType { TurnBased, RealTime }
+public enum GK_PlayerConnectionState { Connected, Disconnected }
+public enum GK_MatchType { RealTime }
 public class GK_Invite { }
 public class GK_RTM_MatchStartedResult { public bool IsSucceeded; }
 public class ISN_Error { public string Description = ""; }

@@ -2,8 +2,8 @@
 using System;
 using UnityEngine;
 
-public enum AndroidDialogResult { YES, NO, CLOSED }
-public enum AndroidActivityResultCode { Ok = -1, Cancel = 0 }
+public enum AndroidDialogResult { YES, NO }
+public enum AndroidActivityResultCode { Cancel = 0 }
 public class AndroidActivityResult { public AndroidActivityResultCode code; }
 public class AN_InvitationInboxCloseResult { public AndroidActivityResultCode ResultCode; }
 
@@ -11,11 +11,10 @@ public class AndroidDialog {
 	public event Action<AndroidDialogResult> ActionComplete;
 	static AndroidDialog open;
 	static AndroidDialog() { Engine.Resetting += () => open = null; }
-	public string title, message;
 
 	public static AndroidDialog Create(string title, string message, string yes, string no) {
 		Console.WriteLine("dialog: " + title + " | " + message + " [" + yes + "/" + no + "]");
-		return open = new AndroidDialog { title = title, message = message };
+		return open = new AndroidDialog();
 	}
 
 	public static void SimulateAnswer(bool yes) {

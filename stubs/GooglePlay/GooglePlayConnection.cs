@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
 
 public class GooglePlayConnectionResult {
 	public string code = "SUCCESS";

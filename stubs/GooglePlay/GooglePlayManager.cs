@@ -16,14 +16,13 @@ public class GooglePlayResult {
 public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 	public static Action<GooglePlayResult> ActionFriendsListLoaded;
 	public static List<string> Achievements = new List<string>();
-	public static List<string> Scores = new List<string>();
-	static GooglePlayManager() { StandIn.ClearOnReset(typeof(GooglePlayManager), () => { Achievements.Clear(); Scores.Clear(); }); }
+	static GooglePlayManager() { StandIn.ClearOnReset(typeof(GooglePlayManager), () => Achievements.Clear()); }
 
 	public GooglePlayerTemplate player;
 	public List<string> friendsList = new List<string>();
 
 	public void UnlockAchievementById(string id) { Achievements.Add(id); Console.WriteLine("achievement unlocked: " + id); }
-	public void SubmitScoreById(string leaderboardId, long score) { Scores.Add(leaderboardId + ":" + score); Console.WriteLine("score submitted: " + leaderboardId + " " + score); }
+	public void SubmitScoreById(string leaderboardId, long score) { Console.WriteLine("score submitted: " + leaderboardId + " " + score); }
 	public void ShowLeaderBoardById(string id) { Console.WriteLine("leaderboard shown: " + id); }
 	public void ShowAchievementsUI() { Console.WriteLine("achievements shown"); }
 	public void LoadFriends() {

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-public enum GP_RTM_RoomStatus { ROOM_VARIANT_DEFAULT = -1, ROOM_STATUS_INVITING, ROOM_STATUS_AUTO_MATCHING, ROOM_STATUS_CONNECTING, ROOM_STATUS_ACTIVE }
-public enum GP_RTM_PackageType { RELIABLE, UNRELIABLE }
+public enum GP_RTM_RoomStatus { ROOM_VARIANT_DEFAULT = -1, ROOM_STATUS_ACTIVE = 3 }
+public enum GP_RTM_PackageType { RELIABLE }
 public enum GP_GamesStatusCodes { OK }
-public enum GP_InvitationType { TYPE_REAL_TIME, TYPE_TURN_BASED }
+public enum GP_InvitationType { TYPE_REAL_TIME }
 
 public class GP_Participant { public string id, DisplayName; }
 public class GP_RTM_Room {
@@ -74,6 +74,7 @@ public class GooglePlayRTM : SA_Singleton<GooglePlayRTM> {
 	// Peer left and disconnected, then the room drops us: ServerMultiLogic counts that mid-match as a win.
 	public static void SimulateOpponentLeft() {
 		GP_RTM_Room room = Instance.currentRoom;
+		if (room == null) return; // no room (never joined, or we left it): nobody can leave us
 		string[] ids = room != null && room.participants.Count > 0 ? new[] { room.participants[0].id } : new string[0];
 		Engine.Later(1, () => {
 			if (ActionPeerLeft != null) ActionPeerLeft(ids);

@@ -20,31 +20,17 @@ public class UIButtonColor : MonoBehaviour
 	{
 		Normal,
 		Hover,
-		Pressed,
 		Disabled
 	}
 
-	protected State mState = State.Normal;
-
-	public State state
+	public void SetState(State state, bool instant)
 	{
-		get { return mState; }
-	}
-
-	public virtual void SetState(State state, bool instant)
-	{
-		mState = state;
 	}
 }
 
 public class UIButton : UIButtonColor
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-
-	public override void SetState(State state, bool instant)
-	{
-		base.SetState(state, instant);
-	}
 }
 
 public class EventDelegate

@@ -38,14 +38,8 @@ public class UIScrollView : MonoBehaviour
 
 public class UIPanel : MonoBehaviour
 {
-	public float rectX, rectY, rectWidth, rectHeight;
-
 	public void SetRect(float x, float y, float width, float height)
 	{
-		rectX = x;
-		rectY = y;
-		rectWidth = width;
-		rectHeight = height;
 	}
 }
 

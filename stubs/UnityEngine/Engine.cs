@@ -7,25 +7,16 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
 	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
 	}
 
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal object wait;
-		internal double until;
 		internal int ran;
 		internal bool done;
 	}
@@ -33,11 +24,9 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		readonly int frame = Engine.FrameCount;
-		public string url;
 		public string text = "";
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 		public override bool keepWaiting => Engine.FrameCount <= frame;
-		public bool isDone => !keepWaiting;
 		public void Dispose() { }
 	}
 
@@ -71,7 +60,6 @@ namespace UnityEngine
 		{
 			inStep = true;
 			FrameCount++;
-			Time.unscaled += FrameStep;
 			Time.scaled += Time.deltaTime;
 			Input.BeginFrame();
 			var mbs = all.Where(g => !g.destroyed).SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
@@ -127,7 +115,7 @@ namespace UnityEngine
 			foreach (var g in all) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			all.Clear(); invokes.Clear(); coroutines.Clear(); later.Clear(); scenes.Clear();
 			pendingScene = -1; Building = false; inStep = false; FrameCount = 0;
-			Time.timeScale = 1f; Time.scaled = Time.unscaled = 0;
+			Time.timeScale = 1f; Time.scaled = 0;
 			Input.Clear();
 			Screen.orientation = ScreenOrientation.Portrait;
 			Resetting?.Invoke();
@@ -281,15 +269,12 @@ namespace UnityEngine
 			}
 			catch (Exception e) { c.done = true; LogException(e); return; }
 			c.wait = c.routine.Current;
-			if (c.wait is WaitForSeconds w) c.until = Time.scaled + w.seconds;
 		}
 
 		static bool Ready(Coroutine c)
 		{
 			if (c.ran >= FrameCount) return false;
-			if (c.wait is WaitForSeconds) return Time.scaled + 1e-6 >= c.until;
 			if (c.wait is CustomYieldInstruction y) return !y.keepWaiting;
-			if (c.wait is Coroutine o) return o.done;
 			return true;
 		}
 	}

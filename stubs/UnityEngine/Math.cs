@@ -9,13 +9,8 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
-		public static Vector2 one => new Vector2(1, 1);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
 	public struct Vector3
@@ -28,14 +23,10 @@ namespace UnityEngine
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1f / m) : zero; } }
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
@@ -45,24 +36,16 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
-		public static Color red => new Color(1, 0, 0);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color blue => new Color(0, 0, 1);
 		public static Color magenta => new Color(1, 0, 1);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public static class Mathf
 	{
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int i) => Math.Abs(i);
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
-		public static float Max(float a, float b) => a > b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}

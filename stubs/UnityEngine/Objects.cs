@@ -13,14 +13,12 @@ namespace UnityEngine
 		public virtual string name { get => _name; set => _name = value; }
 
 		static bool IsNull(Object o) => (object)o == null || o.destroyed;
-		public static implicit operator bool(Object o) => !IsNull(o);
 		public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : (object)a == (object)b;
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
-		public static void Destroy(Object o) => Engine.Destroy(o);
 		public static void DestroyImmediate(Object o) => Engine.Destroy(o);
 		public static void DontDestroyOnLoad(Object o)
 		{
@@ -135,7 +133,6 @@ namespace UnityEngine
 		internal bool active = true, keep;
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -177,24 +174,6 @@ namespace UnityEngine
 			foreach (var c in components) if (c is T t) r.Add(t);
 			return r.ToArray();
 		}
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			Collect(r, includeInactive, true);
-			return r.Count > 0 ? r[0] : default(T);
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			Collect(r, includeInactive, false);
-			return r.ToArray();
-		}
-		void Collect<T>(List<T> r, bool inactive, bool first)
-		{
-			if (!inactive && !activeInHierarchy) return;
-			foreach (var c in components) if (c is T t) { r.Add(t); if (first) return; }
-			foreach (var ch in transform.children) { ch.gameObject.Collect(r, inactive, first); if (first && r.Count > 0) return; }
-		}
 
 		public void SendMessage(string method, object arg = null)
 		{
@@ -223,10 +202,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string method, object arg = null) => gameObject.SendMessage(method, arg);
 	}
 
 	public class Transform : Component
@@ -256,12 +231,11 @@ namespace UnityEngine
 
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
 			foreach (var c in children) if (c.gameObject.name == name) return c;
 			return null;
 		}
-		public Transform FindChild(string name) => Find(name);
 	}
 
 	public class Behaviour : Component

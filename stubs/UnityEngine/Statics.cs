@@ -9,27 +9,23 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1f;
-		internal static double scaled, unscaled;
+		internal static double scaled;
 		public static float deltaTime => Engine.FrameStep * timeScale;
 		public static float unscaledDeltaTime => Engine.FrameStep;
-		public static float time => (float)scaled;
-		public static float unscaledTime => (float)unscaled;
 		public static int frameCount => Engine.FrameCount;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
 	public enum KeyCode
 	{
-		None, Escape, Return, Space, UpArrow, DownArrow, LeftArrow, RightArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		Escape, Return, Space, UpArrow, DownArrow, LeftArrow, RightArrow
 	}
 
 	public static class Input
@@ -40,12 +36,11 @@ namespace UnityEngine
 		static Touch[] current = new Touch[0];
 
 		public static Touch[] touches => current;
-		public static int touchCount => current.Length;
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool GetButtonDown(string name) => buttons.Contains(name);
 
-		public static void SimulateTouch(Vector2 pixelPos, TouchPhase phase = TouchPhase.Began) => nextTouches.Add(new Touch { fingerId = nextTouches.Count, position = pixelPos, phase = phase });
+		public static void SimulateTouch(Vector2 pixelPos, TouchPhase phase = TouchPhase.Began) => nextTouches.Add(new Touch { position = pixelPos, phase = phase });
 		public static void SimulateKey(KeyCode k) => nextDown.Add(k);
 		public static void SimulateButton(string name) => nextButtons.Add(name);
 
@@ -69,7 +64,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeRight, AutoRotation }
 
 	public static class SleepTimeout
 	{
@@ -79,13 +74,13 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1080, height = 1920;
+		public static int height = 1920;
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait = true, autorotateToPortraitUpsideDown;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum SystemLanguage { English, French, German, Italian, Spanish, Portuguese, Russian, Japanese, Korean, Chinese, Unknown }
+	public enum SystemLanguage { English, French, German, Italian, Spanish, Portuguese, Russian, Japanese, Korean, Chinese }
 
 	public static class Application
 	{
