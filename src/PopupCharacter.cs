@@ -29,6 +29,9 @@ public class PopupCharacter : MonoBehaviour
 		showing = false;
 		transform.localPosition = Declaration.TRASH;
 		gameObject.SetActive(false);
+		// PopupWon leaves the tips for after the prize popup; they act only on the main menu.
+		MonoBehaviourSingleton<MenuLogic>.Instance.MenuMain.TipMultiplayerLogic();
+		MonoBehaviourSingleton<MenuLogic>.Instance.MenuMain.TipChallengeLogic();
 	}
 
 	private void showNext()

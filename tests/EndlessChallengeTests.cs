@@ -43,7 +43,9 @@ public class EndlessChallengeTests
 		OpenChallenge(false);
 		MenuMain menu = World.Get<MenuMain>();
 		Assert.False(menu.BtnChallenge.gameObject.activeSelf);
-		World.Do("press MenuMain.TipChallengeLogic");
+		// A cup's prize popup, once closed on the main menu, runs the tip logic.
+		World.Get<MenuLogic>().PopupCharacter.Show(25, "");
+		World.Do("press PopupCharacter.ClickOk");
 		Assert.True(World.Get<TipChallenge>().gameObject.activeSelf);
 		World.Do("press TipChallenge.Close");
 		Assert.False(World.Get<TipChallenge>().gameObject.activeSelf);
