@@ -48,6 +48,7 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager> {
 	public void Init() {
 		Engine.Later(1, () => {
 			IsInited = true;
+			Console.WriteLine("billing connected: " + marked.Count + " of " + InAppProducts.Count + " products purchased");
 			if (OnBillingConnectFinishedAction != null) OnBillingConnectFinishedAction(new UM_BillingConnectionResult { isSuccess = true });
 		});
 	}
