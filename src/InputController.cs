@@ -19,12 +19,20 @@ public class InputController : MonoBehaviour
 
 	private Vector2 touchStart;
 
+	private MenuBase[] menus;
+
+	void Start()
+	{
+		// The screens are fixed scene objects: look them up once, not every frame.
+		menus = FindObjectsOfType<MenuBase>(true);
+	}
+
 	void Update()
 	{
 		MenuBase menu = null;
-		foreach (MenuBase m in FindObjectsOfType<MenuBase>())
+		foreach (MenuBase m in menus)
 		{
-			if (m.IsActive)
+			if (m.IsActive && m.gameObject.activeInHierarchy)
 			{
 				menu = m;
 				break;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Season picker and tournament list. A tournament opens MenuTable directly (SwitchMenu has no M_TABLE branch).
+/// Season picker and tournament list. A tournament opens MenuTable through LunchTableLose (SwitchMenu has no M_TABLE branch).
 /// </summary>
 public class MenuTournament : MenuBase
 {
