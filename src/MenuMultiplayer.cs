@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ranked multiplayer: opening starts the automatch search; leaving cancels it.
+/// Ranked multiplayer: opening starts the automatch search for a ranked match; leaving cancels it.
 /// </summary>
 public class MenuMultiplayer : MenuBase
 {
@@ -14,6 +14,8 @@ public class MenuMultiplayer : MenuBase
 	public override void Open()
 	{
 		base.Open();
+		// A search from here is a ranked match, whatever was played before it.
+		MonoBehaviourSingleton<ServerMultiLogic>.Instance.MatchInvite = ServerMultiLogic.MATCH_TYPE.MM_NORMAL;
 		MonoBehaviourSingleton<ServerMultiLogic>.Instance.SearchPlayer();
 		// Added after the wait screen's own listener, so back cancels the search and leaves.
 		HardwareButtonService.AddListener(ClickExit);

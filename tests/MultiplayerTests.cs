@@ -70,5 +70,12 @@ public class MultiplayerTests
 		World.Do("recv C;1;2;3;1;Bob;5;1", "wait 1", "recv L;", "wait 4");
 		Assert.Equal("2 - 0", Table);
 		Assert.Equal("Bob", World.Get<MenuTableMultiplayer>().TxtOpponent.text);
+		// A search from the multiplayer screen after the friendly is a ranked match.
+		World.Do("key back", "key back", "wait 5", "press MenuMain.ClickMultiplayer", "room-join Cleo", "recv P;2;7;True;4;5;6;0;1;Cleo;12;4");
+		Assert.Equal("0", Sent[^1].Split(';')[4]);
+		World.Do("wait 1", "tap", "recv L;", "wait 2");
+		Assert.Equal("2/5", Table);
+		Assert.True(World.Data.IsUnlocked(70));
+		Assert.Equal("Cleo", World.Data.TournamentsData.MultiOpponents[0].Name);
 	}
 }
