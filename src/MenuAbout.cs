@@ -14,6 +14,12 @@ public class MenuAbout : MenuBase
 		HardwareButtonService.AddListener(ClickExit);
 	}
 
+	public override void Close()
+	{
+		base.Close();
+		HardwareButtonService.RemoveListener(ClickExit);
+	}
+
 	public void ClickCredits()
 	{
 		HardwareButtonService.RemoveListener(ClickExit);

@@ -23,6 +23,7 @@ public class MenuCreadits : MenuBase {
 	public override void Close(){
 		base.Close();
 		this.MenuDebug.Hide();
+		HardwareButtonService.RemoveListener(ClickExit);
 	}
 
 	public void ClickExit(){

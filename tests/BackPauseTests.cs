@@ -37,6 +37,10 @@ public class BackPauseTests
 		Assert.True(World.IsOpen<MenuTableMultiplayer>());
 		World.Do("key back", "wait 0.5");
 		Assert.True(World.IsOpen<MenuMain>());
+		// A screen closed by an accepted invitation leaves no back action behind it.
+		World.Do("press MenuMain.ClickSettings", "press MenuSettings.ClickAbout", "invite Bob", "answer yes", "room-host Bob", "wait 0.2",
+			"recv C;1;2;3;1;Bob;5;1", "wait 1", "tap", "wait 1", "recv L;", "wait 2", "key back", "key back", "wait 5", "key back");
+		Assert.True(World.IsOpen<MenuMain>());
 	}
 
 	[Fact]
