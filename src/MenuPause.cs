@@ -39,6 +39,10 @@ public class MenuPause : MonoBehaviour
 	{
 		close();
 		MindBeh mind = MonoBehaviourSingleton<MindBeh>.Instance;
+		// Quitting ends the tutorial too: its state, the pending bar hint and the hint on screen.
+		mind.TutState = MindBeh.TUT_STATE.T_INVALID;
+		mind.CancelInvoke("showBarInfo");
+		MonoBehaviourSingleton<TutorialBeh>.Instance.gameObject.SetActive(false);
 		if (mind.IsMultiplayerMode())
 			MonoBehaviourSingleton<ServerMultiLogic>.Instance.ForceQuitMatch();
 		else

@@ -59,6 +59,13 @@ public class MatchTests
 	{
 		World.Start();
 		Play(0);
+		// Quitting from the pause panel ends the tutorial, also with the bar hint pending.
+		World.Do("wait 5", "tap", "wait 0.3", "key back", "press MenuPause.ClickQuit", "wait 3");
+		Assert.True(World.IsOpen<MenuTable>());
+		Assert.False(World.Get<TutorialBeh>().gameObject.activeSelf);
+		Assert.Equal(MindBeh.TUT_STATE.T_INVALID, Mind.TutState);
+		Assert.Equal(1f, Time.timeScale);
+		World.Do("press MenuTable.ClickPlay", "wait 1");
 		Assert.Contains("<TutorialDone>true<", File.ReadAllText(Path.Combine(World.Save, "save.xml")));
 		Tutorial(pauseOnIt: true);
 		WinMatch();
