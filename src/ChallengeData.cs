@@ -1,9 +1,14 @@
 using System;
+using System.Runtime.Serialization;
 
 [Serializable]
 public class ChallengeData
 {
 	public int Attempts;
+
+	// Attempts paid for by a rewarded ad, beside the free one; optional, so older saves still load.
+	[OptionalField]
+	public int ExtraPlays;
 
 	private int id;
 
@@ -24,6 +29,7 @@ public class ChallengeData
 			passed = false;
 			id++;
 			Attempts = 0;
+			ExtraPlays = 0;
 		}
 	}
 

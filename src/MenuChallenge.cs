@@ -13,7 +13,6 @@ public class MenuChallenge : MenuBase
 	public UILabel TxtPrize;
 	public UILabel TxtTime;
 
-	private bool canPlay = true;
 	private bool adPending;
 	private Tournament toGoTour;
 
@@ -25,6 +24,17 @@ public class MenuChallenge : MenuBase
 			if (locked.Count == 0)
 				return 0;
 			return locked[0];
+		}
+	}
+
+	// The free attempt or one a rewarded ad paid for is left, both kept in the save. A running cooldown
+	// means the last challenge was won, so the next one gets its free attempt.
+	private bool canPlay
+	{
+		get
+		{
+			ChallengeData cd = PersistenceData.Instance.SaveData.ChallengeData;
+			return cd.GetTimeToNext() > 0 || cd.Attempts <= cd.ExtraPlays;
 		}
 	}
 
@@ -58,14 +68,11 @@ public class MenuChallenge : MenuBase
 	}
 
 	/// <summary>
-	/// Badge on when a challenge is available. A running cooldown means the last challenge was won, so
-	/// the next one gets its free attempt.
+	/// Badge on when a challenge is available.
 	/// </summary>
 	public void UpdateNotify()
 	{
 		int time = (int)PersistenceData.Instance.SaveData.ChallengeData.GetTimeToNext();
-		if (time > 0)
-			canPlay = true;
 		ChallenegNotify.SetActive(time <= 0);
 	}
 
@@ -80,7 +87,6 @@ public class MenuChallenge : MenuBase
 			return;
 		HardwareButtonService.RemoveListener(ClickExit);
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
-		canPlay = false;
 		ChallengeData cd = PersistenceData.Instance.SaveData.ChallengeData;
 		cd.Attempts++;
 		int field = cd.challengeId % 11;
@@ -112,7 +118,8 @@ public class MenuChallenge : MenuBase
 		if (!adPending)
 			return;
 		adPending = false;
-		canPlay = true;
+		PersistenceData.Instance.SaveData.ChallengeData.ExtraPlays++;
+		PersistenceData.Instance.Save();
 	}
 
 	public void ClickExit()

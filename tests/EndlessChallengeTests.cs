@@ -75,7 +75,9 @@ public class EndlessChallengeTests
 		OpenChallenge(true);
 		World.Do("press MenuMain.ClickChallenge", "press MenuChallenge.ClickPlay", "wait 8");
 		Assert.True(World.IsOpen<MenuChallenge>());
-		World.Do("press MenuChallenge.ClickPlay");
+		// The spent free attempt is kept over a restart.
+		World.Start(1, World.Save);
+		World.Do("press MenuMain.ClickChallenge", "press MenuChallenge.ClickPlay");
 		Assert.True(World.IsOpen<MenuChallenge>());
 		World.Do("press MenuChallenge.ClickExtraPlay", "wait 5", "press MenuChallenge.ClickPlay", "wait 1");
 		Assert.False(World.IsOpen<MenuChallenge>());
