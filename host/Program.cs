@@ -43,6 +43,10 @@ public static class Program
 		{
 			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "tap": Input.SimulateTouch(new Vector2(540, 960)); Engine.Step(); break;
+			case "swipe":
+				float dx = arg == "left" ? -400 : arg == "right" ? 400 : 0, dy = arg == "up" ? 400 : arg == "down" ? -400 : 0;
+				Input.SimulateTouch(new Vector2(540, 960)); Engine.Step();
+				Input.SimulateTouch(new Vector2(540 + dx, 960 + dy), TouchPhase.Ended); Engine.Step(); break;
 			case "key":
 				Input.SimulateKey(arg.ToLower() == "back" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				Engine.Step(); Engine.Step(); break;

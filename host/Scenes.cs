@@ -359,6 +359,7 @@ public static class Scenes
 
 		// Popups and tips
 		ml.PopupPromo = Add<PopupPromo>("PopupPromo", ui);
+		Btn("BtnClose", ml.PopupPromo.transform, ml.PopupPromo, "Close");
 		ml.PopupWon = Add<PopupWon>("PopupWon", ui);
 		ml.PopupWon.BtnPlay = Btn("BtnPlay", ml.PopupWon.transform, ml.PopupWon, "Click");
 		ml.PopupCharacter = Add<PopupCharacter>("PopupCharacter", ui);

@@ -1,10 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The shop: buys a character product (index into IAPurchase.ProductArry) and restores purchases.
+/// The shop: lists the products, buys one (index into IAPurchase.ProductArry) and restores purchases.
 /// </summary>
 public class MenuCharacter : MenuBase
 {
+	public UILabel TxtList;
+
 	public override void Awake()
 	{
 		base.Awake();
@@ -14,6 +16,11 @@ public class MenuCharacter : MenuBase
 	public override void Open()
 	{
 		base.Open();
+		// One line a product: the index ClickBuy takes and the product id.
+		string text = "";
+		for (int i = 0; i < IAPurchase.ProductArry.Count; i++)
+			text += i + " " + IAPurchase.ProductArry[i] + "\n";
+		TxtList.text = text;
 		HardwareButtonService.AddListener(ClickExit);
 	}
 

@@ -93,10 +93,7 @@ public class MenuTests
 	public void ArrowKeysAndSwipesMoveTheMainMenuFocusAndTheRemoteOkPressesIt()
 	{
 		World.Start();
-		UnityEngine.Input.SimulateTouch(new UnityEngine.Vector2(540, 960));
-		UnityEngine.Engine.Step();
-		UnityEngine.Input.SimulateTouch(new UnityEngine.Vector2(560, 1300), UnityEngine.TouchPhase.Ended);
-		UnityEngine.Engine.Step();
+		World.Do("swipe up");
 		Assert.True(Main.BtnRandom.IsActive && !Main.BtnPlay.IsActive);
 		World.Do("key DownArrow", "key UpArrow", "key UpArrow", "key RightArrow");
 		Assert.True(Main.BtnShortsRight.IsActive && !Main.BtnPlay.IsActive);

@@ -118,6 +118,9 @@ public class RulesTests
 		g.StartLogicPointEndMatch(GMSLogic.SUF_POINT.SUF_SINGEL_LOSE, false, false, 0); // a loss: no prompt
 		Assert.True(promo.activeSelf && !rate.activeSelf);
 		Assert.Equal(0, s.UserHotOfferPlays);
+		Assert.True(promo.transform.FindChild("BtnClose").gameObject.activeInHierarchy);
+		World.Do("press PopupPromo.Close");
+		Assert.False(promo.activeSelf);
 		g.StartLogicPointEndMatch(GMSLogic.SUF_POINT.SUF_SINGEL_WIN, false, true, 0);
 		Assert.True(rate.activeSelf);
 		Assert.Equal(new[] { 0, 0 }, new[] { s.RateUsSessions, s.UserRateusPlays });

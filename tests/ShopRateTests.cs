@@ -25,7 +25,9 @@ public class ShopRateTests
 		World.Start();
 		int ended = 0;
 		Shop.OnTransactionEnd += () => ended++;
-		World.Do("press MenuMain.ClickShop", "press MenuCharacter.ClickBuy 8");
+		World.Do("press MenuMain.ClickShop");
+		Assert.StartsWith("0 " + IAPurchase.ProductArry[0] + "\n1 " + IAPurchase.ProductArry[1] + "\n", World.Get<MenuCharacter>().TxtList.text);
+		World.Do("press MenuCharacter.ClickBuy 8");
 		Assert.True(Shop.ObjInside.activeSelf);
 		World.Do("key back", "press MenuCharacter.ClickExit");
 		Assert.True(World.IsOpen<MenuCharacter>());
