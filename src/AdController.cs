@@ -265,7 +265,8 @@ public class AdController
             return AdControllerDisplayStatus.DOES_NOT_EXIST;
         }
 
-        AdControllerDisplayStatus status = AdControllerDisplayStatus.OKAY;
+        // A unit of any other content shows nothing, so it counts as having no ad.
+        AdControllerDisplayStatus status = AdControllerDisplayStatus.NO_ADS_AVAILABLE;
         switch (adunit.content)
         {
             case AdUnit.CONTENT_TYPE_VIDEO:
@@ -384,11 +385,17 @@ public class AdController
     }
 
     /// <summary>
-    /// Checks only Supersonic inventory. The enable flag and the rewarded cooldown are checked in
-    /// CanDisplayRewardedAd instead.
+    /// Checks the enable flag and the rewarded cooldown through CanDisplayRewardedAd, then shows
+    /// from Supersonic inventory.
     /// </summary>
     private AdControllerDisplayStatus ShowRewardedAd(string placement)
     {
+        AdControllerDisplayStatus status = CanDisplayRewardedAd();
+        if (status != AdControllerDisplayStatus.OKAY)
+        {
+            return status;
+        }
+
         if (!superSonicAds.ShowRewardedAdsIfAvailable(placement))
         {
             DevLog.Log("Failed to show any rewarded ads for placement: " + placement);
@@ -496,6 +503,15 @@ public class AdController
         }
     }
 
+    /// <summary>
+    /// The Supersonic wrapper is no MonoBehaviour, so the app's pause and resume reach it from
+    /// here.
+    /// </summary>
+    public void OnApplicationPause(bool isPaused)
+    {
+        superSonicAds.OnApplicationPause(isPaused);
+    }
+
     public void onAdRewarded(AdControllerReward reward)
     {
 		this.eventsHandler.onAdRewarded(reward);
@@ -537,10 +553,29 @@ public class AdController
         if (!surfacePointAdObject.CanBeDisplayed())
             return false;
 
+        // A non-rewarded point is ready when its unit, or else its fallback, could show now.
+        if (surfacePointAdObject.type == AdSurfacePoint.AD_TYPE_NONREWARDED)
+            return IsNonRewardedAdReady(surfacePointAdObject.adunit) || IsNonRewardedAdReady(surfacePointAdObject.adunit_fallback);
+
         if (CanDisplayRewardedAd() == AdControllerDisplayStatus.OKAY)
             return true;
 
         return false;
+    }
+
+    private bool IsNonRewardedAdReady(String adUnitRef)
+    {
+        AdUnit adunit = null;
+        if (adUnitRef == null || !adunits.TryGetValue(adUnitRef, out adunit))
+            return false;
+
+        AdControllerDisplayStatus status = AdControllerDisplayStatus.NO_ADS_AVAILABLE;
+        if (adunit.content == AdUnit.CONTENT_TYPE_VIDEO)
+            status = CanDisplayNonRewardedVideoAd();
+        else if (adunit.content == AdUnit.CONTENT_TYPE_STATIC)
+            status = CanDisplayNonRewardedStaticAd();
+
+        return status == AdControllerDisplayStatus.OKAY && googleAds.IsAdAvailable(adunit.endpoint);
     }
     #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -190,47 +191,47 @@ public class AnimXmlLoader : MonoBehaviour
 					Int32.TryParse(arg.Value, out parameters.keyframe);
 				else if (arg.Name == "posX")
 				{
-					// Floats parse with the current culture and read 0 on failure. The value is
-					// then divided from pixels into units.
-					float.TryParse(arg.Value, out parameters.position.x);
+					// Floats parse with a dot as decimal mark, whatever the device's culture, and
+					// read 0 on failure. The value is then divided from pixels into units.
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.position.x);
 					parameters.position.x = parameters.position.x / _pixelsToUnit;
 				}
 				else if (arg.Name == "posY")
 				{
-					float.TryParse(arg.Value, out parameters.position.y);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.position.y);
 					parameters.position.y = parameters.position.y / _pixelsToUnit;
 				}
 				else if (arg.Name == "rotation")
-					float.TryParse(arg.Value, out parameters.rotation);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.rotation);
 				else if (arg.Name == "globalKeyframe")
 					Int32.TryParse(arg.Value, out parameters.globalKeyframe);
 				else if (arg.Name == "parent")
 					parameters.parentName = arg.Value;
 				else if (arg.Name == "scaleX")
-					float.TryParse(arg.Value, out parameters.scaleX);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.scaleX);
 				else if (arg.Name == "scaleY")
-					float.TryParse(arg.Value, out parameters.scaleY);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.scaleY);
 				else if (arg.Name == "skewX")
-					float.TryParse(arg.Value, out parameters.skewX);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.skewX);
 				else if (arg.Name == "skewY")
-					float.TryParse(arg.Value, out parameters.skewY);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.skewY);
 				else if (arg.Name == "alpha")
-					float.TryParse(arg.Value, out parameters.alpha);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.alpha);
 				else if (arg.Name == "rotSkew")
-					float.TryParse(arg.Value, out parameters.rotSkew);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.rotSkew);
 				else if (arg.Name == "pivotXn")
-					float.TryParse(arg.Value, out parameters.pivotXn);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotXn);
 				else if (arg.Name == "pivotYn")
-					float.TryParse(arg.Value, out parameters.pivotYn);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotYn);
 				else if (arg.Name == "pivotXpos")
 				{
-					float.TryParse(arg.Value, out parameters.pivotPosX);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotPosX);
 
 					parameters.pivotPosX = parameters.pivotPosX / _pixelsToUnit;
 				}
 				else if (arg.Name == "pivotYpos")
 				{
-					float.TryParse(arg.Value, out parameters.pivotPosY);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotPosY);
 
 					parameters.pivotPosY = parameters.pivotPosY / _pixelsToUnit;
 				}
@@ -239,13 +240,13 @@ public class AnimXmlLoader : MonoBehaviour
 					Int32.TryParse(arg.Value, out parameters.duration);
 				else if (arg.Name == "pivotX")
 				{
-					float.TryParse(arg.Value, out parameters.pivotX);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotX);
 
 					parameters.pivotX = parameters.pivotX / _pixelsToUnit;
 				}
 				else if (arg.Name == "pivotY")
 				{
-					float.TryParse(arg.Value, out parameters.pivotY);
+					float.TryParse(arg.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parameters.pivotY);
 
 					parameters.pivotY = parameters.pivotY / _pixelsToUnit;
 				}
@@ -266,7 +267,7 @@ public class AnimXmlLoader : MonoBehaviour
 				element.layer = parameters.layer;
 				element.depth = parameters.depth;
 				element.parentName = parameters.parentName;
-				element.id = element.id + 1;
+				element.id = _allElements.Count;
 				_allElements.Add(element);
 			}
 			element.parameters.Add(parameters);

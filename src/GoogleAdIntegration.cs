@@ -82,20 +82,23 @@ public class GoogleAdIntegration
 
 	private void RecreateInterstital(string endpoint)
 	{
+		// The old ad is destroyed first, so its native object does not stay behind.
+		if (interstitialAds [endpoint] != null)
+			interstitialAds [endpoint].Destroy ();
 		interstitialAds [endpoint] = CreateInterstitial (endpoint);
 	}
 
 	public void ReloadAdUnits()
 	{
-		foreach (KeyValuePair<string, InterstitialAd> pair in interstitialAds) {
-			this.RecreateInterstital(pair.Key);
+		foreach (string endpoint in new List<string> (interstitialAds.Keys)) {
+			this.RecreateInterstital(endpoint);
 		}
 	}
 
 	public void UnloadAllAdUnits()
 	{
-		foreach (KeyValuePair<string, InterstitialAd> pair in interstitialAds) {
-			interstitialAds[pair.Key] = null;
+		foreach (string endpoint in new List<string> (interstitialAds.Keys)) {
+			interstitialAds[endpoint] = null;
 		}
 	}
 
@@ -121,6 +124,12 @@ public class GoogleAdIntegration
         return requestBuilder.AddTestDevice("SIMULATOR").AddTestDevice("5dac54d42d6b0387d7350657f87933fa").Build();
 	}
 
+    public bool IsAdAvailable(string endpoint)
+    {
+		InterstitialAd interstitial = null;
+		return interstitialAds.TryGetValue (endpoint, out interstitial) && interstitial != null && interstitial.IsLoaded ();
+    }
+
     public bool ShowAdsIfAvailable(string endpoint)
     {
 		if (this.currentAd != null) {
@@ -142,7 +151,8 @@ public class GoogleAdIntegration
 			UnityEngine.Debug.Log("Failed to retrieve value for key: " + endpoint);
 			return false;
 		}
-		if (!interstitial.IsLoaded ()) {
+		// An unloaded unit keeps its key with no ad until ReloadAdUnits.
+		if (interstitial == null || !interstitial.IsLoaded ()) {
 			UnityEngine.Debug.Log ("Interstitial isn't loaded yet: " + endpoint);
 			return false;
 		}

@@ -235,10 +235,12 @@ public class MenuEndless : MenuBase {
 			playersArry[i].gameObject.SetActive(false);
 		}
 		
+		// The pool grows by a new row only when there are more entries than rows.
 		for(int i=0;i<playInfo.Count;i++){
-			PlayerEndless pm = playersArry[i];
+			PlayerEndless pm = i < playersArry.Count ? playersArry[i] : ((GameObject)Instantiate(PlayerPrefab)).GetComponent<PlayerEndless>();
 			pm.gameObject.SetActive(true);
-			playersArry.Add(pm);
+			if(i == playersArry.Count)
+				playersArry.Add(pm);
 			pm.transform.parent=Grid.transform;
 			pm.transform.localScale = new Vector3(1,1,1);
 		}

@@ -241,11 +241,12 @@ public class MenuLogic : MonoBehaviourSingleton<MenuLogic>
 		MenuCharacter.gameObject.SetActive(false);
 		MenuChallenge.gameObject.SetActive(false);
 		MenuMultiplayer.gameObject.SetActive(false);
+		MenuTableMultiplayer.gameObject.SetActive(false);
 	}
 
 	public void LunchMultiplayerMenu(bool win)
 	{
-		if (CurrMenuType == MENU_TYPE.M_MULTIPLAYER)
+		if (CurrMenuType == MENU_TYPE.M_MULTIPLAYERTABLE)
 			return;
 		
 		if (CurrMenuBase != null)

@@ -32,7 +32,7 @@ public class ScrollCreditsAnim : MonoBehaviour
 		}
 		else if (speed.y < speedVec.y)
 		{
-			if (speed.y < speedVec.y + 0.001f)
+			if (speed.y > speedVec.y - 0.001f)
 			{
 				speed = speedVec;
 			}

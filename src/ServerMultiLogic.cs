@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 /// <summary>
@@ -229,7 +230,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 
         // The host withdrew the invite, so the pending dialog's handler is removed and the popup
         // hidden.
-        inviteDialog.ActionComplete -= OnInvManageDialogComplete;
+        if (inviteDialog != null)
+            inviteDialog.ActionComplete -= OnInvManageDialogComplete;
         AN_PoupsProxy.HideCurrentPopup();
 	 }
 	
@@ -783,22 +785,22 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 
             ServerMultiLogic I    = MonoBehaviourSingleton<ServerMultiLogic>.Instance;
 
-            I.StrikeDataToSend.BallPosition = new Vector3((float)Convert.ToDouble(BallPosition[0]),
-			                                                         (float)Convert.ToDouble(BallPosition[1]),
-			                                                         (float)Convert.ToDouble(BallPosition[2]));
-            I.StrikeDataToSend.EndCourt = new Vector3((float)Convert.ToDouble(EndCourt[0]),
-			                                                     (float)Convert.ToDouble(EndCourt[1]),
-			                                                     (float)Convert.ToDouble(EndCourt[2]));
-            I.StrikeDataToSend.Dir = new Vector3((float)Convert.ToDouble(Dir[0]),
-			                                                (float)Convert.ToDouble(Dir[1]),
-			                                                (float)Convert.ToDouble(Dir[2]));
+            I.StrikeDataToSend.BallPosition = new Vector3((float)Convert.ToDouble(BallPosition[0], CultureInfo.InvariantCulture),
+			                                                         (float)Convert.ToDouble(BallPosition[1], CultureInfo.InvariantCulture),
+			                                                         (float)Convert.ToDouble(BallPosition[2], CultureInfo.InvariantCulture));
+            I.StrikeDataToSend.EndCourt = new Vector3((float)Convert.ToDouble(EndCourt[0], CultureInfo.InvariantCulture),
+			                                                     (float)Convert.ToDouble(EndCourt[1], CultureInfo.InvariantCulture),
+			                                                     (float)Convert.ToDouble(EndCourt[2], CultureInfo.InvariantCulture));
+            I.StrikeDataToSend.Dir = new Vector3((float)Convert.ToDouble(Dir[0], CultureInfo.InvariantCulture),
+			                                                (float)Convert.ToDouble(Dir[1], CultureInfo.InvariantCulture),
+			                                                (float)Convert.ToDouble(Dir[2], CultureInfo.InvariantCulture));
 
 
             I.StrikeDataToSend.StrikeType = (Player.STRIKE_TYPE)Convert.ToInt32(parseData[3]);
 				
             I.StrikeDataToSend.IsPerfect = IsPerfect;
 
-            I.StrikeDataToSend.BallSpeed = (float)Convert.ToDouble(parseData[4]);
+            I.StrikeDataToSend.BallSpeed = (float)Convert.ToDouble(parseData[4], CultureInfo.InvariantCulture);
 
 
             // A serve means the opponent has started the point, so we leave M_WAIT_SERVE for
@@ -1380,7 +1382,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 			int cnt = 0;
 			
 			foreach(string playerId in SA_Singleton<GooglePlayManager>.Instance.friendsList) {
-				if(cnt < 3) {
+				// No scene wires friend slots, so Friends may be unset.
+				if(Friends != null && cnt < 3) {
 					Friends[cnt].SetFriendId(playerId);
 				}
 				

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class StrikeData
@@ -25,16 +26,16 @@ public class StrikeData
 			   getVector(EndCourt) + "|" +
 			   getVector(Dir) + "|" +
 			   (int)StrikeType + "|" +
-			   BallSpeed.ToString("0.00") + "|" +
+			   BallSpeed.ToString("0.00", CultureInfo.InvariantCulture) + "|" +
 			   IsPerfect.ToString();
 
 		return str;
 	}
 
 	private string getVector(Vector3 v) {
-		// Components are joined by "$" and formatted in the current culture, so the decimal mark
-		// may be a comma.
-		return v.x.ToString("0.00") + "$" + v.y.ToString("0.00") + "$" + v.z.ToString("0.00");
+		// Components are joined by "$" and written with a dot as decimal mark, whatever the
+		// device's culture, as the receiver reads them.
+		return v.x.ToString("0.00", CultureInfo.InvariantCulture) + "$" + v.y.ToString("0.00", CultureInfo.InvariantCulture) + "$" + v.z.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>

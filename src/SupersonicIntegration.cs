@@ -65,7 +65,7 @@ public class SupersonicIntegration
         SupersonicEvents.onVideoEndEvent -= VideoEndEvent;
     }
 
-    private void OnApplicationPause(bool isPaused)
+    public void OnApplicationPause(bool isPaused)
 	{
 		if (isPaused)
 		{

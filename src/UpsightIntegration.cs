@@ -290,6 +290,8 @@ public class UpsightIntegration : MonoBehaviour {
 
     void OnApplicationPause(bool isPaused)
     {
+        if (adController != null)
+            adController.OnApplicationPause(isPaused);
         // A resume counts as a session only when a menu exists and it is not the character menu.
         if (!isPaused && MonoBehaviourSingleton<MenuLogic>.GetInstance(false) != null && MonoBehaviourSingleton<MenuLogic>.Instance.GetCurrMenu() != MenuLogic.MENU_TYPE.M_CHARACTER)
         {

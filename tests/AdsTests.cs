@@ -77,12 +77,18 @@ public class AdsTests
 		World.Do("wait 1.5");
 		ac.TimeBetweenAdsNonRewardedStatic = 3600;
 		for (int i = 0; i < 3; i++) Assert.False(ac.ShowAd("p"));
+		Assert.False(ac.IsAdReady("p")); // both units cool down
 		ac.ForceAds();
+		Assert.True(ac.IsAdReady("p"));
 		Assert.True(ac.ShowAd("p"));
 		World.Do("wait 1.5");
 		p.adunit_fallback = "";
 		ac.TimeBetweenAdsNonRewardedStatic = 0;
 		for (int i = 0; i < 4; i++) Assert.False(ac.ShowAd("p"));
+		ac.AdUnitDataChanged("banner", new AdUnit { endpoint = "stub-banner", content = "banner" });
+		p.adunit = "banner"; // a unit of neither content shows nothing
+		for (int i = 0; i < 4; i++) Assert.False(ac.ShowAd("p"));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -19,7 +19,8 @@ public class AnimXmlTests
 		Assert.False(loader.load);
 		Assert.Equal(1f, loader.MyFlashData.AllElements[0].parameters[0].position.x); // size 1: 100 px a unit
 
-		AnimXmlLoader.FlashData d = AnimXmlLoader.LoadXML(Xml(), 2f); // 50 px a unit
+		AnimXmlLoader.FlashData d = default;
+		World.InCulture("de-DE", () => d = AnimXmlLoader.LoadXML(Xml(), 2f)); // 50 px a unit, on a device with a decimal comma
 		Assert.Equal("Player", d.animationParams.name);
 		Assert.Equal(30, d.animationParams.frameRate);
 		Assert.Equal(new[] { "idle 0 10", "hit 10 5" }, d.animData.Select(a => a.name + " " + a.index + " " + a.duration));
@@ -28,6 +29,7 @@ public class AnimXmlTests
 		Assert.Equal(new Vector3(2, -1, 0), body.position);
 		Assert.Equal(new Vector2(0.4f, 0.8f), new Vector2(body.pivotX, body.pivotY));
 		Assert.Equal(new Vector2(0.2f, 0.6f), new Vector2(body.pivotPosX, body.pivotPosY));
+		Assert.Equal(45.5f, d.AllElements[1].parameters[0].rotation);
 		// Each clip holds copies of the elements with keyframes in its range, only those keyframes.
 		Assert.Equal(new[] { "Body 0", "Arm 5" }, d.animData[0].Elements.Select(e => e.name + " " + string.Join(",", e.parameters.Select(p => p.keyframe))));
 		Assert.Equal(new[] { "Body 12", "Arm 10" }, d.animData[1].Elements.Select(e => e.name + " " + string.Join(",", e.parameters.Select(p => p.keyframe))));

@@ -98,6 +98,10 @@ public class MatchTests
 		World.Get<MenuLogic>().PopupWon.Show(Warsaw);
 		World.Do("press PopupWon.Click");
 		Assert.False(World.Get<PopupCharacter>().gameObject.activeSelf);
+		// A friendly match won after the cup is no multiplayer cup.
+		World.Do("invite Bob", "answer yes", "room-host Bob", "wait 0.2", "recv C;1;2;3;1;Bob;5;1", "wait 1", "tap", "wait 1", "recv L;", "wait 2");
+		Assert.True(World.IsOpen<MenuTableMultiplayer>());
+		Assert.Equal(0, World.Data.WinMultiTour);
 	}
 
 	[Fact]

@@ -61,6 +61,11 @@ public class MultiplayerTests
 	public void ReceivedLWinsAndTheFriendlyTableOffersARematchWithTheServeSwapped()
 	{
 		World.Start();
+		// A friend in the list at sign-in, and an invitation withdrawn before any arrived, go by quietly.
+		GooglePlayManager.Instance.friendsList.Add("friend-1");
+		GooglePlayConnection.ActionPlayerConnected();
+		GooglePlayRTM.ActionInvitationRemoved("invite-none");
+		Assert.DoesNotContain("Exception", World.Output("wait 0.1"));
 		World.Do("invite Bob", "answer yes", "room-host Bob", "wait 0.2", "recv C;1;2;3;1;Bob;5;1", "wait 1", "tap", "wait 1", "recv L;", "wait 2");
 		Assert.True(World.IsOpen<MenuTableMultiplayer>());
 		Assert.Equal("1 - 0", Table);

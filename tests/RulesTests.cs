@@ -96,7 +96,7 @@ public class RulesTests
 		World.Do(Search);
 		Join("0");
 		ServerMultiLogic server = World.Get<ServerMultiLogic>();
-		World.Do("recv " + serve);
+		World.InCulture("de-DE", () => World.Do("recv " + serve)); // read on a device with a decimal comma
 		Assert.Equal(ServerMultiLogic.M_STATE.M_PLAYING, server.State);
 		Assert.Equal(serve.Substring(2), server.StrikeDataToSend.GetData());
 		Assert.True(World.TapInTime(5));

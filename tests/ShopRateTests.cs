@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,17 +5,6 @@ public class ShopRateTests
 {
 	static IAPurchase Shop => World.Get<IAPurchase>();
 	static PopupRateUs Rate => World.Get<PopupRateUs>();
-
-	// Runs the commands and returns what the game printed meanwhile.
-	static string Output(params string[] commands)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { World.Do(commands); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
 
 	[Fact]
 	public void UnpaidPurchaseBlocksTouchesAndBackThenUnlocksNothing()
@@ -49,7 +36,7 @@ public class ShopRateTests
 		World.Start();
 		UM_InAppPurchaseManager.TestMarkPurchased(elvis);
 		World.Do("press MenuMain.ClickShop");
-		string log = Output("press MenuCharacter.ClickBuy " + IAPurchase.ProductArry.IndexOf(elvis), "wait 1");
+		string log = World.Output("press MenuCharacter.ClickBuy " + IAPurchase.ProductArry.IndexOf(elvis), "wait 1");
 		Assert.Contains("MATracker: purchase " + elvis, log);
 		Assert.Contains("Flurry: IAP " + elvis, log);
 		Assert.Contains("purchase recorded: " + elvis, log);
@@ -87,12 +74,14 @@ public class ShopRateTests
 		Assert.Equal(10, World.Data.RateUs);
 		Assert.False(Rate.gameObject.activeSelf);
 		Rate.Show();
-		string log = Output("press PopupRateUs.ClickYes", "wait 1");
+		string log = World.Output("press PopupRateUs.ClickYes", "wait 1");
 		Assert.Equal(1, World.Data.RateUs);
 		Assert.Contains("OpenURL: market://details?id=", log);
 		Assert.DoesNotContain("Cloud: write", log);
-		Assert.Contains("Cloud: write C_UPSIGHT", Output("wait 1.1"));
-		// No: never asked again, and a later back key (the save offer's) leaves the answer alone.
+		Assert.Contains("Cloud: write C_UPSIGHT", World.Output("wait 1.1"));
+		World.Do("key back"); // a later back key leaves the answer alone
+		Assert.Equal(1, World.Data.RateUs);
+		// No: never asked again, and a later back key leaves that alone too.
 		Rate.Show();
 		World.Do("press PopupRateUs.ClickNo", "key back");
 		Assert.Equal(-1, World.Data.RateUs);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -26,6 +27,26 @@ static class World
 	public static void Do(params string[] commands)
 	{
 		foreach (string c in commands) Program.Run(c);
+	}
+
+	// Runs the commands and returns what the game printed meanwhile.
+	public static string Output(params string[] commands)
+	{
+		TextWriter old = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { Do(commands); }
+		finally { Console.SetOut(old); }
+		return w.ToString();
+	}
+
+	// Runs a step as on a device of that culture (de-DE: a comma is the decimal mark).
+	public static void InCulture(string culture, Action step)
+	{
+		CultureInfo old = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(culture);
+		try { step(); }
+		finally { CultureInfo.CurrentCulture = old; }
 	}
 
 	public static SaveData Data => PersistenceData.Instance.SaveData;

@@ -22,6 +22,7 @@ namespace GoogleMobileAds.Api {
 
 		public InterstitialAd(string adUnitId) { unit = adUnitId; }
 		public bool IsLoaded() { return loaded; }
+		public void Destroy() { loaded = false; }
 
 		public void LoadAd(AdRequest request) {
 			loaded = true;
