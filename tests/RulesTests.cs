@@ -90,13 +90,14 @@ public class RulesTests
 		World.Start();
 		World.Do(Search);
 		Join("1");
-		World.Do("tap", "wait 1"); // we serve: this is the text our game sends
+		World.InCulture("de-DE", () => World.Do("tap", "wait 1")); // we serve: this is the text our game sends
 		string serve = Strike;
+		Assert.DoesNotContain(",", serve); // a dot is the decimal mark on the wire, as on a device with another culture
 		World.Start();
 		World.Do(Search);
 		Join("0");
 		ServerMultiLogic server = World.Get<ServerMultiLogic>();
-		World.InCulture("de-DE", () => World.Do("recv " + serve)); // read on a device with a decimal comma
+		World.InCulture("de-DE", () => World.Do("recv " + serve));
 		Assert.Equal(ServerMultiLogic.M_STATE.M_PLAYING, server.State);
 		Assert.Equal(serve.Substring(2), server.StrikeDataToSend.GetData());
 		Assert.True(World.TapInTime(5));
