@@ -47,21 +47,21 @@ public class BallLogic : MonoBehaviour {
 	public void Init () {
 		LastInRow = false;
 		shadowTrans = transform.FindChild("Shadow");
-		trail = transform.FindChild("BallChild").GetComponent<TrailRenderer>() as TrailRenderer;
+		trail = transform.FindChild("BallChild").GetComponent<TrailRenderer>();
 		BallTrail.sortingLayerName = "SL_Player";
 		BallTrail.sortingOrder = 9;
 		AnimBlink.Stop();
 	}
 	/// <summary>
-	/// The d argument is replaced by the direction from the current position to path[0], so the
+	/// The startDir argument is replaced by the direction from the current position to path[0], so the
 	/// ball always starts toward the first point. tabPoints must not be empty.
 	/// </summary>
-	public void Strike(Vector3 d,float s,Player player,Vector3[] tabPoints,Player.STRIKE_TYPE type) {
+	public void Strike(Vector3 startDir,float ballSpeed,Player player,Vector3[] tabPoints,Player.STRIKE_TYPE type) {
 		path = tabPoints;
 		addMark = false;
 		move = true;
-		dir = d;
-		speed = s;
+		dir = startDir;
+		speed = ballSpeed;
 		BallFromPlayer = player;
 		StrikeType = type;
 		pathIndex = 0;
@@ -166,10 +166,10 @@ public class BallLogic : MonoBehaviour {
 			// effect and sound per strike.
 			if(-0.01f <= transform.position.y && transform.position.y <= 0.01f) {
 				addMark = true;
-				GameObject ball = MarkPool.GetItem();
+				GameObject mark = MarkPool.GetItem();
 				// Pools return null when exhausted, and the mark or effect is then skipped.
-				if(ball != null) {
-					ball.transform.position = transform.position;
+				if(mark != null) {
+					mark.transform.position = transform.position;
 				}
 				GameObject item = FxPool.GetItem();
 				if(item != null) {
@@ -216,7 +216,7 @@ public class BallLogic : MonoBehaviour {
 	/// 0.
 	/// </summary>
 	public Vector3 GetIntersectPoint(bool back,float strikePointY,ref float len) {
-		float time = 0.025f;
+		float tolerance = 0.025f;
 		float ballToFirst = (transform.position - path[0]).magnitude;
 
 		int start = 7;
@@ -237,12 +237,12 @@ public class BallLogic : MonoBehaviour {
 				float lenTotal = (p2 - p1).magnitude;
 				float l = lenTotal / 20;
 				for(int j = 0; j < 20; j++) {
-					Vector3 _p = p1 + dir * (j+1) * l;
-					if(strikePointY - time <= _p.y && _p.y <= strikePointY + time) {
+					Vector3 point = p1 + dir * (j+1) * l;
+					if(strikePointY - tolerance <= point.y && point.y <= strikePointY + tolerance) {
 						// Ball to path[0], plus path[0] to path[i], plus the distance into the
 						// segment.
-						len = (p1-_p).magnitude + getLength(i) + ballToFirst;
-						return _p;
+						len = (p1-point).magnitude + getLength(i) + ballToFirst;
+						return point;
 					}
 				}
 			}

@@ -20,9 +20,9 @@ public class BezierBall : MonoBehaviourSingleton<BezierBall> {
 	                   Player.STRIKE_TYPE type,bool randomEnd,float randomEndDist,float randA,float randB) {
 		// dir spans the whole ball-to-target vector. The control points at 0.33 and 0.66 sit at
 		// thirds of it before their heights are set.
-		float disatnce = (ballPos - ballEndCourt).magnitude;
+		float distance = (ballPos - ballEndCourt).magnitude;
 		Vector3 dir = (ballEndCourt - ballPos).normalized;
-		dir *= disatnce;
+		dir *= distance;
 
 		CurneIn.points[0] = ballPos;
 		CurneIn.points[1] = ballPos + dir * 0.33f;

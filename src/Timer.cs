@@ -162,12 +162,12 @@ public class Timer : MonoBehaviour
 		updateAlpha = true;
 		colorAlpha(alpha);
 		move = true;
-		Vector3 position2 = TransLine.position;
-		position2.z = 4f;
-		TransLine.position = position2;
+		Vector3 linePosition = TransLine.position;
+		linePosition.z = 4f;
+		TransLine.position = linePosition;
 		// Line speed that lands the line on the rect's z after tTIntersect seconds. Example: zPos
 		// -2 with tTIntersect 1.5 gives (4 - -2) / 1.5 = 4 units/s.
-		spd = (position2.z - zPos) / tTIntersect;
+		spd = (linePosition.z - zPos) / tTIntersect;
 		TxtPerfect.SetActive(false);
 	}
 
@@ -232,38 +232,38 @@ public class Timer : MonoBehaviour
 			float z = TransLine.position.z;
 			// Five equal bands from the rect's z upward, scored 40/75/100/75/40. Example: height
 			// 1.8 gives bands 0.36 wide. A value on a shared border takes the lower band.
-			float z2 = height / 5f;
-			zoneY1 = new Vector2(TransRect.position.z, TransRect.position.z + z2);
-			zoneO1 = new Vector2(zoneY1.y, zoneY1.y + z2);
-			zoneR = new Vector2(zoneO1.y, zoneO1.y + z2);
-			zoneO2 = new Vector2(zoneR.y, zoneR.y + z2);
-			zoneY2 = new Vector2(zoneO2.y, zoneO2.y + z2);
-			float num = 0f;
+			float bandWidth = height / 5f;
+			zoneY1 = new Vector2(TransRect.position.z, TransRect.position.z + bandWidth);
+			zoneO1 = new Vector2(zoneY1.y, zoneY1.y + bandWidth);
+			zoneR = new Vector2(zoneO1.y, zoneO1.y + bandWidth);
+			zoneO2 = new Vector2(zoneR.y, zoneR.y + bandWidth);
+			zoneY2 = new Vector2(zoneO2.y, zoneO2.y + bandWidth);
+			float points = 0f;
 			if (zoneY1.x <= z && z <= zoneY1.y)
 			{
-				num = 40f;
+				points = 40f;
 			}
 			else if (zoneO1.x <= z && z <= zoneO1.y)
 			{
-				num = 75f;
+				points = 75f;
 			}
 			else if (zoneR.x <= z && z <= zoneR.y)
 			{
-				num = 100f;
+				points = 100f;
 			}
 			else if (zoneO2.x <= z && z <= zoneO2.y)
 			{
-				num = 75f;
+				points = 75f;
 			}
 			else if (zoneY2.x <= z && z <= zoneY2.y)
 			{
-				num = 40f;
+				points = 40f;
 			}
 			if (MenuDebug.PLAYSELF_LOWSCORE)
 			{
-				num = 1f;
+				points = 1f;
 			}
-			if (num == 100f && !MonoBehaviourSingleton<MindBeh>.Instance.IsMachineMode())
+			if (points == 100f && !MonoBehaviourSingleton<MindBeh>.Instance.IsMachineMode())
 			{
 				PlayerDown.WasPerfect = true;
 				// Character size of the perfect text depends on the language and on multiplayer.
@@ -302,13 +302,13 @@ public class Timer : MonoBehaviour
 				MonoBehaviourSingleton<MindBeh>.Instance.AddPerfect();
 				MonoBehaviourSingleton<MindBeh>.Instance.AddPerfectRow(false);
 			}
-			else if (num != 100f && !MonoBehaviourSingleton<MindBeh>.Instance.IsMachineMode())
+			else if (points != 100f && !MonoBehaviourSingleton<MindBeh>.Instance.IsMachineMode())
 			{
 				MonoBehaviourSingleton<MindBeh>.Instance.AddPerfectRow(true);
 			}
 			// All four score hooks are called on every hit, whatever the mode.
-			MonoBehaviourSingleton<MindBeh>.Instance.AddScore(num, num == 100f);
-			MonoBehaviourSingleton<MindBeh>.Instance.AddScoreEndless(num == 100f);
+			MonoBehaviourSingleton<MindBeh>.Instance.AddScore(points, points == 100f);
+			MonoBehaviourSingleton<MindBeh>.Instance.AddScoreEndless(points == 100f);
 			MonoBehaviourSingleton<MindBeh>.Instance.AddScoreMachine();
 			MonoBehaviourSingleton<MindBeh>.Instance.AddScoreMulti();
 		}
@@ -322,8 +322,7 @@ public class Timer : MonoBehaviour
 
 	private void updateRectSize(float size)
 	{
-		Vector3 localScale = new Vector3(1.73f, size, 0f);
-		TransRect.localScale = localScale;
+		TransRect.localScale = new Vector3(1.73f, size, 0f);
 		AnimBlur.transform.localScale = new Vector3(1.73f, 1f, size);
 		// Example: size 2.5 gives height 2.5, which is the width of the scoring window.
 		height = heightStart * size;

@@ -59,7 +59,7 @@ public class TimerBeh : MonoBehaviour
             else
                 TxtMinute.text = "0" + m;
             // S
-            int s = (int)timeSpan.Seconds;
+            int s = timeSpan.Seconds;
             if (s >= 10)
                 TxtSecond.text = "" + s;
             else
@@ -78,7 +78,7 @@ public class TimerBeh : MonoBehaviour
             else
                 TxtHour.text = "0" + d;
 
-            int h2 = (int)timeSpan.Hours;
+            int h2 = timeSpan.Hours;
             if (h2 >= 10)
                 TxtMinute.text = "" + h2;
             else
