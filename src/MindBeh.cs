@@ -113,10 +113,10 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
     {
         // The frame rate is 60 during a match, or 30 on weak devices. Both end summaries set it
         // back to 30.
-        Application.targetFrameRate = (int)60;
+        Application.targetFrameRate = 60;
         if (Helper.IsWeakDevice())
         {
-            Application.targetFrameRate = (int)30;
+            Application.targetFrameRate = 30;
         }
         this.tournament = t;
         MonoBehaviourSingleton<OffersTennis>.Instance.LevelCount++;
@@ -637,27 +637,27 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
     
     private void confirmOpponent(Player player, BallLogic ball, Vector3 ballDir, float ballSpd)
     {
-        float distY = 0f;
+        float strikePointY = 0f;
         // The strike height used for the intersect depends on the incoming strike type.
         if (ball.StrikeType == Player.STRIKE_TYPE.FLAT || ball.StrikeType == Player.STRIKE_TYPE.LOB)
         {
-            distY = Declaration.STRIKE_FLAT_POINT_Y;
+            strikePointY = Declaration.STRIKE_FLAT_POINT_Y;
         }
         else if (ball.StrikeType == Player.STRIKE_TYPE.SERVE)
         {
-            distY = Declaration.STRIKE_SERVE_POINT_Y;
+            strikePointY = Declaration.STRIKE_SERVE_POINT_Y;
         }
         else if (ball.StrikeType == Player.STRIKE_TYPE.SERVE_DOWN)
         {
-            distY = Declaration.STRIKE_SERVE_POINT_Y;
+            strikePointY = Declaration.STRIKE_SERVE_POINT_Y;
         }
         else if (ball.StrikeType == Player.STRIKE_TYPE.LOB_SMASH)
         {
-            distY = Declaration.STRIKE_LOB_SMASH_POINT_Y;
+            strikePointY = Declaration.STRIKE_LOB_SMASH_POINT_Y;
         }
         else if (ball.StrikeType == Player.STRIKE_TYPE.SMASH)
         {
-            distY = Declaration.STRIKE_SMASH_POINT_Y;
+            strikePointY = Declaration.STRIKE_SMASH_POINT_Y;
         }
         else
         {
@@ -674,20 +674,20 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         // The default lead is 0.0833 s, about 1/12 s or five frames at 60 fps. CollectStrikeData
         // uses the same 1/12 factor.
-        float offsetTime = 0.0833f;
+        float offsetTime = Player.LEAD;
         float distance = 0f;
-        float zDiff = 0f;
-        float dist = 0f;
-        this.intersectBack = ball.GetIntersectPoint(true, distY + stepBack, ref zDiff);
-        this.intersectFront = ball.GetIntersectPoint(false, distY + stepBack, ref dist);
-        distance = dist;
+        float distanceBack = 0f;
+        float distanceFront = 0f;
+        this.intersectBack = ball.GetIntersectPoint(true, strikePointY + stepBack, ref distanceBack);
+        this.intersectFront = ball.GetIntersectPoint(false, strikePointY + stepBack, ref distanceFront);
+        distance = distanceFront;
 
         player.intersectPoint = this.intersectFront;
         if (ball.StrikeType == Player.STRIKE_TYPE.LOB_SMASH)
         {
             player.intersectPoint = this.intersectBack;
-            offsetTime = 0.28f;
-            distance = zDiff;
+            offsetTime = Player.LEAD_LOB_SMASH;
+            distance = distanceBack;
         }
         player.intersectPoint.y = 0;
         // Seconds until the ball reaches the opponent's strike point, minus a lead time. For
@@ -695,7 +695,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         // the back intersect and a 0.28 s lead, so the same numbers give 0.97 s.
         float TT_intersect = distance / ballSpd - offsetTime;
 
-        float pos = 1f;
+        float sideShift = 1f;
         // The strike point is moved 1 unit to the side the player swings from. A lower player
         // facing a LOB_SMASH always swings from the right and moves only 0.3.
         if (!player.IsUp)
@@ -703,17 +703,17 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
             if (ball.StrikeType == Player.STRIKE_TYPE.LOB_SMASH)
             {
                 player.strikeDir = -1;
-                player.intersectPoint.x -= pos * 0.3f;
+                player.intersectPoint.x -= sideShift * 0.3f;
             }
             else if (player.intersectPoint.x > player.transform.position.x)
             {
                 player.strikeDir = -1;
-                player.intersectPoint.x -= pos;
+                player.intersectPoint.x -= sideShift;
             }
             else
             {
                 player.strikeDir = 1;
-                player.intersectPoint.x += pos;
+                player.intersectPoint.x += sideShift;
             }
         }
         else
@@ -721,12 +721,12 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
             if (player.intersectPoint.x > player.transform.position.x)
             {
                 player.strikeDir = -1;
-                player.intersectPoint.x -= pos;
+                player.intersectPoint.x -= sideShift;
             }
             else
             {
                 player.strikeDir = 1;
-                player.intersectPoint.x += pos;
+                player.intersectPoint.x += sideShift;
             }
         }
 
@@ -1034,8 +1034,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
             if (ScoreEndless >= 1)
             {
                 //unlock igor2
-                bool unlocked2 = PersistenceData.Instance.SaveData.IsUnlocked(24);
-                if (!unlocked2)
+                if (!PersistenceData.Instance.SaveData.IsUnlocked(24))
                 {
                     PersistenceData.Instance.SaveData.UnlockCharacter(24, true, false);
                     MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1052,8 +1051,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         PersistenceData.Instance.SaveData.PerfectAll += this.perfectCnt;
         if (PersistenceData.Instance.SaveData.PerfectAll >= 100)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(22);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(22))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(22, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1063,8 +1061,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         if (perfect10Row)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(23);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(23))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(23, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1085,15 +1082,14 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         this.summaryLogic(false);
         MonoBehaviourSingleton<SndManager>.Instance.StopAudioUSA();
         PersistenceData.Instance.Save();
-        Application.targetFrameRate = (int)30;
+        Application.targetFrameRate = 30;
     }
 
     private void checkAchivments()
     {
         if (PersistenceData.Instance.SaveData.WP_Fog && PersistenceData.Instance.SaveData.WP_Rain && PersistenceData.Instance.SaveData.WP_Storm)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(50);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(50))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(50, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1103,8 +1099,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         if (perfect4RowRain)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(52);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(52))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(52, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1121,8 +1116,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         if (PersistenceData.Instance.SaveData.PerfectAllStorm >= 15)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(51);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(51))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(51, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1265,8 +1259,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         PersistenceData.Instance.SaveData.PerfectAll += this.perfectCnt;
         if (PersistenceData.Instance.SaveData.PerfectAll >= 100)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(22);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(22))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(22, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1276,8 +1269,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         if (this.perfect10Row)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(23);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(23))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(23, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1290,7 +1282,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         Upsight.recordMilestoneEvent("surfacepoint_win_sp", null);
         MonoBehaviourSingleton<SndManager>.Instance.StopAudioUSA();
         PersistenceData.Instance.Save();
-        Application.targetFrameRate = (int)30;
+        Application.targetFrameRate = 30;
     }
     
     public void summaryLogic(bool win)
@@ -1786,7 +1778,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         checkAchivmentsMulti(true);                
 
         PersistenceData.Instance.Save();
-        Application.targetFrameRate = (int)30;
+        Application.targetFrameRate = 30;
         HardwareButtonService.RemoveListener(DoNothing);
     }
 
@@ -1820,7 +1812,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         }
         checkAchivmentsMulti(false);
         PersistenceData.Instance.Save();
-        Application.targetFrameRate = (int)30;
+        Application.targetFrameRate = 30;
         HardwareButtonService.RemoveListener(DoNothing);
     }
 
@@ -1829,8 +1821,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         //6row
         if (perfect6RowMulti)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(71);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(71))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(71, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1843,8 +1834,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         // matter.
         if (ServerMultiLogic.Instance.MatchInvite == ServerMultiLogic.MATCH_TYPE.MM_NORMAL)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(70);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(70))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(70, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);
@@ -1856,8 +1846,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh>
         //friendly
         if (win && ServerMultiLogic.Instance.MatchInvite == ServerMultiLogic.MATCH_TYPE.MM_INVITE)
         {
-            bool unlocked = PersistenceData.Instance.SaveData.IsUnlocked(72);
-            if (!unlocked)
+            if (!PersistenceData.Instance.SaveData.IsUnlocked(72))
             {
                 PersistenceData.Instance.SaveData.UnlockCharacter(72, true, false);
                 MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHARACTER);

@@ -19,8 +19,8 @@ public class Player : MonoBehaviour
 	}
 
 	private const float SERVE_TIME = 0.5f;
-	private const float LEAD = 0.0833f;
-	private const float LEAD_LOB_SMASH = 0.28f;
+	public const float LEAD = 0.0833f;
+	public const float LEAD_LOB_SMASH = 0.28f;
 
 	[HideInInspector]
 	public Vector3 intersectPoint;

@@ -86,7 +86,7 @@ public class PlayerMachine : MonoBehaviour
 		float dist = 0f;
 		down.intersectPoint = ball.GetIntersectPoint(false, Declaration.STRIKE_MACHINE_SERVE_POINT_Y, ref dist);
 		down.intersectPoint.y = 0;
-		float tt = dist / rowSpeed - 0.0833f;
+		float tt = dist / rowSpeed - Player.LEAD;
 		if (down.intersectPoint.x > down.transform.position.x)
 		{
 			down.strikeDir = -1;
