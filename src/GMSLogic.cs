@@ -86,8 +86,8 @@ public class GMSLogic : ASingleton<GMSLogic>
     {
         if (!endless)
         {
-            var takes = Upsight.getManagedBool("last_match_win_required_sp_between_feature_rateapp");
-            if (takes) return win;
+            var winRequired = Upsight.getManagedBool("last_match_win_required_sp_between_feature_rateapp");
+            if (winRequired) return win;
             return true;
         }
         else

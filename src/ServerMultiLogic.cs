@@ -361,7 +361,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 			prepareTime+=Time.deltaTime;
 			prepareSendTime+=Time.deltaTime;
 			
-			if(prepareTime >= 10.0f) {
+			if(prepareTime >= PREPARE_TIME) {
 				
 				prepareTime = 0.0f;
                 Disconnect();
@@ -555,7 +555,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		ghostStrikeWait = UnityEngine.Random.Range(GHOST_STRIKE_DELAY.x, GHOST_STRIKE_DELAY.y);
 	}
     
-    void HandleActionPlayerAcceptedInvitation(GK_MatchType math, GK_Invite invite) {
+    void HandleActionPlayerAcceptedInvitation(GK_MatchType matchType, GK_Invite invite) {
         if(!PersistenceData.Instance.SaveData.Terms) {
             Disconnect();
             return;
@@ -661,31 +661,31 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 	
 	  void HandleActionDataReceived (GK_Player player, byte[] data) {
 		
-		UTF8Encoding e = new UTF8Encoding();
-		string str = e.GetString(data);
+		UTF8Encoding encoding = new UTF8Encoding();
+		string message = encoding.GetString(data);
 		
-		Debug.Log ("___ RECIVE DATA        " + str + "     ");
+		Debug.Log ("___ RECIVE DATA        " + message + "     ");
 		
 		try {
-			ParseIncomingData(str);
+			ParseIncomingData(message);
 		} catch(FormatException) {
-			Debug.Log ("___ MALFORMED DATA        " + str);
+			Debug.Log ("___ MALFORMED DATA        " + message);
 		} catch(OverflowException) {
-			Debug.Log ("___ MALFORMED DATA        " + str);
+			Debug.Log ("___ MALFORMED DATA        " + message);
 		}
 		
 	}
 
-    void ParseIncomingData(string str) {
+    void ParseIncomingData(string message) {
     
-        if(string.IsNullOrEmpty(str)) {
+        if(string.IsNullOrEmpty(message)) {
             return;
         }
 
         // Only the first "P" of a round is applied. The host resends it every 1.5 s, and later
         // copies are ignored until a disconnect or an "R" clears receivePrepare.
-        if(str[0].Equals('P') && !receivePrepare) {
-            string[] data = str.Split(';');
+        if(message[0].Equals('P') && !receivePrepare) {
+            string[] data = message.Split(';');
 
             if(data.Length < 12) {
                 return;
@@ -734,8 +734,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 
             goToTournamentMulti();
 			
-		} else if(str[0].Equals('C')) {
-			string[] data = str.Split(';');
+		} else if(message[0].Equals('C')) {
+			string[] data = message.Split(';');
 
 			if(data.Length < 8) {
 				return;
@@ -758,16 +758,16 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 
             goToTournamentMulti();
 
-		} else if(str[0].Equals('0')) {
+		} else if(message[0].Equals('0')) {
 
-            if(str.Length < 2) {
+            if(message.Length < 2) {
                 return;
             }
 
             // Strike payload after the "0;" prefix, split on '|': [0] ball position, [1] end
             // court, [2] direction, each as x$y$z. Then [3] strike type as int, [4] ball speed,
             // [5] perfect flag. Substring(2) needs at least two characters, hence the check above.
-            string[] parseData = str.Substring(2).Split('|');
+            string[] parseData = message.Substring(2).Split('|');
 
             if(parseData.Length < 6) {
                 return;
@@ -813,19 +813,19 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
                 MonoBehaviourSingleton<MindBeh>.Instance.PlayerUp.PrepareToStrike(true, Player.STRIKE_TYPE.FLAT);
             }
 
-        } else if(str[0].Equals('L')) {
+        } else if(message[0].Equals('L')) {
 			
 			State = M_STATE.M_INVALID;
 
             MonoBehaviourSingleton<MindBeh>.Instance.EndGameWon();
             
-        } else if(str[0].Equals('M')) {
+        } else if(message[0].Equals('M')) {
              
             State = M_STATE.M_INVALID;
 
             MonoBehaviourSingleton<MindBeh>.Instance.EndGameLose();
             
-        } else if(str[0].Equals('R')) {
+        } else if(message[0].Equals('R')) {
             // Clearing receivePrepare lets the next "P" from the host through, so a rematch gets a
             // fresh court and serve order.
             OpponentReadyRematch = true;
@@ -887,8 +887,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
         // Only normal and ghost opponents are stored in the tournament slot CurrPlayerNum. Invite
         // opponents are tallied in ScoreTabel instead.
         if(MatchInvite == MATCH_TYPE.MM_NORMAL || MatchInvite == MATCH_TYPE.MM_GHOST) {
-            int num = PersistenceData.Instance.SaveData.TournamentsData.T_Multi.CurrPlayerNum;
-            PersistenceData.Instance.SaveData.TournamentsData.SaveMultiOpponent(ref OpponentInfo, num);
+            int slot = PersistenceData.Instance.SaveData.TournamentsData.T_Multi.CurrPlayerNum;
+            PersistenceData.Instance.SaveData.TournamentsData.SaveMultiOpponent(ref OpponentInfo, slot);
         }
 
 		// The rematch flags are cleared here so the next rematch handshake starts from nothing.
@@ -1344,26 +1344,26 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
         Debug.Log("RTM Android: BEFORE OnGCDataReceived:  ");
 
         UTF8Encoding encoding = new UTF8Encoding();
-        string str = encoding.GetString(package.buffer);
+        string message = encoding.GetString(package.buffer);
 
         // A payload equal to the previous one is dropped. Two identical messages in a row are
         // therefore handled once on this path. The Game Center path has no such check.
         if(!string.IsNullOrEmpty(LastProcessedMessage)) {
-            if(str == LastProcessedMessage) {
+            if(message == LastProcessedMessage) {
                 return;
             }
         }
 
-        LastProcessedMessage = str;
+        LastProcessedMessage = message;
 
-        Debug.Log("RTM Android: OnGCDataReceived:  " + str);
+        Debug.Log("RTM Android: OnGCDataReceived:  " + message);
 
         try {
-            ParseIncomingData(str);
+            ParseIncomingData(message);
         } catch(FormatException) {
-            Debug.Log("RTM Android: Malformed data:  " + str);
+            Debug.Log("RTM Android: Malformed data:  " + message);
         } catch(OverflowException) {
-            Debug.Log("RTM Android: Malformed data:  " + str);
+            Debug.Log("RTM Android: Malformed data:  " + message);
         }
     }
     
@@ -1424,51 +1424,51 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 	GooglePlayRTM.ActionReliableMessageDelivered	: OnMessageDelivered
 	*/
     
-    private void OnMessageDelivered(GP_RTM_ReliableMessageDeliveredResult obj) {
-        Debug.Log("RTM Android: Message Delivered status: " + obj.status.ToString());
-        Debug.Log("RTM Android: Message Delivered data: " + Convert.ToString(obj.Data));
+    private void OnMessageDelivered(GP_RTM_ReliableMessageDeliveredResult result) {
+        Debug.Log("RTM Android: Message Delivered status: " + result.status.ToString());
+        Debug.Log("RTM Android: Message Delivered data: " + Convert.ToString(result.Data));
     }
     
-    private void OnMessageSent(GP_RTM_ReliableMessageSentResult obj) {
-        Debug.Log("RTM Android: Message Sent status: " + obj.status.ToString());
-        Debug.Log("RTM Android: Message Sent data: " + obj.Data);
+    private void OnMessageSent(GP_RTM_ReliableMessageSentResult result) {
+        Debug.Log("RTM Android: Message Sent status: " + result.status.ToString());
+        Debug.Log("RTM Android: Message Sent data: " + result.Data);
     }
     
     
     
-    private void OnPeerJoined(string[] obj) {
+    private void OnPeerJoined(string[] peerIds) {
         Debug.Log("RTM Android: OnPeerJoined");
         
-        for(int i = 0; i < obj.Length; i++) {
-            Debug.Log("RTM Android: " + obj[i]);
+        for(int i = 0; i < peerIds.Length; i++) {
+            Debug.Log("RTM Android: " + peerIds[i]);
         }
     }
     
     
     
-    private void OnRoomUpdated(GP_RTM_Room obj) {
-        Debug.Log("RTM Android: OnRoomUpdated: " + obj.status.ToString());
+    private void OnRoomUpdated(GP_RTM_Room room) {
+        Debug.Log("RTM Android: OnRoomUpdated: " + room.status.ToString());
     }
     
-    private void OnPeersDisconnected(string[] obj) {
+    private void OnPeersDisconnected(string[] peerIds) {
         Debug.Log("RTM Android: OnPeersDisconnected");
         
-        for(int i = 0; i < obj.Length; i++) {
-            Debug.Log("RTM Android: " + obj[i]);
+        for(int i = 0; i < peerIds.Length; i++) {
+            Debug.Log("RTM Android: " + peerIds[i]);
         }
     }
     
-    private void OnPeersConnected(string[] obj) {
+    private void OnPeersConnected(string[] peerIds) {
         Debug.Log("RTM Android: OnPeersConnected");
         
-        for(int i = 0; i < obj.Length; i++) {
-            Debug.Log("RTM Android: " + obj[i]);
+        for(int i = 0; i < peerIds.Length; i++) {
+            Debug.Log("RTM Android: " + peerIds[i]);
         }
     }
 
     
-    private void OnActionInvitationInboxClosed(AN_InvitationInboxCloseResult obj) {
-        Debug.Log("RTM Android: OnActionInvitationInboxClosed with result: " + obj.ResultCode.ToString());
+    private void OnActionInvitationInboxClosed(AN_InvitationInboxCloseResult result) {
+        Debug.Log("RTM Android: OnActionInvitationInboxClosed with result: " + result.ResultCode.ToString());
     }
 
 
