@@ -43,7 +43,7 @@ public class TermsTennis : MonoBehaviour
 
 	private void Start()
 	{
-		fooOnApplicationStart();
+		initialiseTerms();
 	}
 
 	private void startLogic()
@@ -87,12 +87,12 @@ public class TermsTennis : MonoBehaviour
 			if (verificationCompleted)
 			{
 				startUpdate = false;
-				fooOnApplicationExit();
+				finishVerification();
 			}
 			else if (termsToDisplay)
 			{
 				termsToDisplay = false;
-				fooOnEnterFrontEnd();
+				showTerms();
 			}
 		}
 	}
@@ -117,19 +117,19 @@ public class TermsTennis : MonoBehaviour
 		termsToDisplay = true;
 	}
 
-	private void fooOnApplicationStart()
+	private void initialiseTerms()
 	{
 		bool useFriendlyDefaults = false;
 		bool usePrivacyURLOverride_Universal = false;
 		Terms.initialiseTermsSession(useFriendlyDefaults, usePrivacyURLOverride_Universal, Terms.ComplianceLevel.ECCP_24_COPPA_FULL);
 	}
 
-	private void fooOnEnterFrontEnd()
+	private void showTerms()
 	{
 		Terms.showTermsUI();
 	}
 
-	private void fooOnApplicationExit()
+	private void finishVerification()
 	{
 		Logo.SetActive(false);
 		Loading.SetActive(true);

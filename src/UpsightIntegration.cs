@@ -166,7 +166,7 @@ public class UpsightIntegration : MonoBehaviour {
 			adController.SurfacePointDataChanged (surfacePointId, adSurfacePoint);
 			// Only nonrewarded points name a primary ad unit to load; a fallback unit is loaded
 			// for any type.
-			if (adSurfacePoint.type.Equals("nonrewarded")) {
+			if (adSurfacePoint.type.Equals(AdSurfacePoint.AD_TYPE_NONREWARDED)) {
 				if (adSurfacePoint.adunit != null && adSurfacePoint.adunit.Length > 0) {
 					UpdateAdControllerAdUnit (adSurfacePoint.adunit);
 				} else {
