@@ -20,7 +20,7 @@ public static class HardwareButtonService
 
 	private static Runner runner;
 
-	public static void AddListener(Action a)
+	public static void AddListener(Action listener)
 	{
 		if (runner == null)
 		{
@@ -30,14 +30,14 @@ public static class HardwareButtonService
 			UnityEngine.Object.DontDestroyOnLoad(go);
 			runner = go.AddComponent<Runner>();
 		}
-		if (!listeners.Contains(a))
+		if (!listeners.Contains(listener))
 		{
-			listeners.Add(a);
+			listeners.Add(listener);
 		}
 	}
 
-	public static void RemoveListener(Action a)
+	public static void RemoveListener(Action listener)
 	{
-		listeners.Remove(a);
+		listeners.Remove(listener);
 	}
 }

@@ -35,7 +35,7 @@ public class MenuEndless : MenuBase {
 		// The prefab itself becomes the first pooled row, plus 30 clones, for 31 rows.
 		playersArry.Add(this.PlayerPrefab.GetComponent<PlayerEndless>());
 		for(int i =0;i<30;i++){
-			GameObject go = (GameObject)Instantiate(PlayerPrefab);
+			GameObject go = Instantiate(PlayerPrefab);
 			PlayerEndless pm = go.GetComponent<PlayerEndless>();
 			playersArry.Add(pm);
 			go.transform.parent=Grid.transform;
@@ -237,7 +237,7 @@ public class MenuEndless : MenuBase {
 		
 		// The pool grows by a new row only when there are more entries than rows.
 		for(int i=0;i<playInfo.Count;i++){
-			PlayerEndless pm = i < playersArry.Count ? playersArry[i] : ((GameObject)Instantiate(PlayerPrefab)).GetComponent<PlayerEndless>();
+			PlayerEndless pm = i < playersArry.Count ? playersArry[i] : Instantiate(PlayerPrefab).GetComponent<PlayerEndless>();
 			pm.gameObject.SetActive(true);
 			if(i == playersArry.Count)
 				playersArry.Add(pm);
@@ -396,12 +396,12 @@ public class MenuEndless : MenuBase {
 			T_FB
 		}
 		
-		public PlayerInfo(string id, string n, long s, bool p, TYPE t){
-			Name=n;
-			Score=s;
-			IsPlayer=p;
+		public PlayerInfo(string id, string name, long score, bool isPlayer, TYPE type){
+			Name=name;
+			Score=score;
+			IsPlayer=isPlayer;
 			Id=id;
-			Type=t;
+			Type=type;
 		}
 		
 		

@@ -61,11 +61,11 @@ public class MenuLogic : MonoBehaviourSingleton<MenuLogic>
 		if (!PersistenceData.Instance.SaveData.Terms) {
 			GameObject obj = GameObject.Find("BtnGC");
 			if(obj != null) {
-				Vector3 tmp = obj.transform.localPosition;
+				Vector3 btnGCPos = obj.transform.localPosition;
 				GameObject.DestroyImmediate(obj);
 
 				GameObject objFB = GameObject.Find("BtnFB");
-				objFB.transform.localPosition = tmp;
+				objFB.transform.localPosition = btnGCPos;
 			}
 			 
 			obj = GameObject.Find("BtnGameCenter");

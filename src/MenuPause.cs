@@ -7,7 +7,7 @@ public class MenuPause : MonoBehaviour
 {
 	private static MenuPause last;
 	private int closedFrame = -1;
-	private float scale = 1f;
+	private float timeScaleBefore = 1f;
 
 	public static bool IN_USE
 	{
@@ -24,7 +24,7 @@ public class MenuPause : MonoBehaviour
 		}
 		last = this;
 		gameObject.SetActive(true);
-		scale = Time.timeScale;
+		timeScaleBefore = Time.timeScale;
 		Time.timeScale = 0f;
 	}
 
@@ -32,7 +32,7 @@ public class MenuPause : MonoBehaviour
 	public void ClickResume()
 	{
 		close();
-		Time.timeScale = scale;
+		Time.timeScale = timeScaleBefore;
 	}
 
 	public void ClickQuit()

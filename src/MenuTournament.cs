@@ -41,10 +41,10 @@ public class MenuTournament : MenuBase
 	/// Season 1, 2 or 3. A locked season opens once every tournament of the season before is won; the
 	/// new-season tip is shown then.
 	/// </summary>
-	public void ClickSeason(int num)
+	public void ClickSeason(int seasonNumber)
 	{
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
-		TOUR_TYPE type = (TOUR_TYPE)(num - 1);
+		TOUR_TYPE type = (TOUR_TYPE)(seasonNumber - 1);
 		List<Tournament> list = getList(type);
 		if (list[0].Status == Tournament.T_LOCKED)
 		{
