@@ -19,20 +19,20 @@ public class MachineData : ScriptableObject
 	{
 		// The shots are reshuffled into random order with the same values and count. An empty or
 		// non-numeric item makes Convert.ToInt32 throw.
-		string[] array = Shots.Split(',');
-		List<int> list = new List<int>();
-		for (int i = 0; i < array.Length; i++)
+		string[] parts = Shots.Split(',');
+		List<int> values = new List<int>();
+		for (int i = 0; i < parts.Length; i++)
 		{
-			list.Add(Convert.ToInt32(array[i]));
+			values.Add(Convert.ToInt32(parts[i]));
 		}
 		Shots = string.Empty;
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < parts.Length; j++)
 		{
-			int index = UnityEngine.Random.Range(0, list.Count);
-			int num = list[index];
-			list.RemoveAt(index);
-			Shots += num.ToString();
-			if (j < array.Length - 1)
+			int index = UnityEngine.Random.Range(0, values.Count);
+			int value = values[index];
+			values.RemoveAt(index);
+			Shots += value.ToString();
+			if (j < parts.Length - 1)
 			{
 				Shots += ",";
 			}

@@ -17,10 +17,10 @@ public class Pool : MonoBehaviour
 	{
 		while (transform.childCount < Size)
 		{
-			GameObject obj = Instantiate(Prefab);
-			obj.SetActive(false);
-			obj.transform.parent = transform;
-			obj.transform.position = Declaration.TRASH;
+			GameObject item = Instantiate(Prefab);
+			item.SetActive(false);
+			item.transform.parent = transform;
+			item.transform.position = Declaration.TRASH;
 		}
 	}
 
@@ -32,11 +32,11 @@ public class Pool : MonoBehaviour
 		fill();
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject obj = transform.GetChild(i).gameObject;
-			if (!obj.activeSelf)
+			GameObject item = transform.GetChild(i).gameObject;
+			if (!item.activeSelf)
 			{
-				obj.SetActive(true);
-				return obj;
+				item.SetActive(true);
+				return item;
 			}
 		}
 		return null;
@@ -46,9 +46,9 @@ public class Pool : MonoBehaviour
 	{
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject obj = transform.GetChild(i).gameObject;
-			obj.SetActive(false);
-			obj.transform.position = Declaration.TRASH;
+			GameObject item = transform.GetChild(i).gameObject;
+			item.SetActive(false);
+			item.transform.position = Declaration.TRASH;
 		}
 	}
 }

@@ -130,28 +130,28 @@ public class SaveData
 
 	public List<int> GetLockCostume()
 	{
-		List<int> list = new List<int>();
+		List<int> locked = new List<int>();
 		for (int i = 0; i < SkinTab.Length; i++)
 		{
 			if (SkinTab[i] == 0)
 			{
-				list.Add(i);
+				locked.Add(i);
 			}
 		}
-		return list;
+		return locked;
 	}
 
 	public List<int> GetFreeMulti()
 	{
-		List<int> list = new List<int>();
+		List<int> free = new List<int>();
 		foreach (int id in MultiPrizes)
 		{
 			if (!IsUnlocked(id))
 			{
-				list.Add(id);
+				free.Add(id);
 			}
 		}
-		return list;
+		return free;
 	}
 
 	public int GetAllCharacters()

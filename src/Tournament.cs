@@ -119,17 +119,16 @@ public class Tournament
 
 	public void SaveByAdMulti()
 	{
-		int num = CurrPlayerNum - 1;
-		SavePlayerNum = num;
+		SavePlayerNum = CurrPlayerNum - 1;
 	}
 
 	public float GetValidity()
 	{
 		// Example: opponent index 2 of 5 gives 0.6, then a random value in [0.5, 0.7]. An empty
 		// PlayerArr makes this division infinite.
-		float num = (float)(CurrPlayerNum + 1) / (float)PlayerArr.Count;
-		num = UnityEngine.Random.Range(num - 0.1f, num + 0.1f);
-		return num;
+		float validity = (float)(CurrPlayerNum + 1) / PlayerArr.Count;
+		validity = UnityEngine.Random.Range(validity - 0.1f, validity + 0.1f);
+		return validity;
 	}
 
 	public void MakeEndless()
@@ -139,7 +138,7 @@ public class Tournament
 		SavePlayerNum = 0;
 		// Field and tribune share one random index from 0 to 10. Bg is 0 to 2, because the int
 		// upper bound is exclusive.
-		int num = IdField = (IdTribune = UnityEngine.Random.Range(0, 11));
+		IdField = (IdTribune = UnityEngine.Random.Range(0, 11));
 		IdBg = UnityEngine.Random.Range(0, 3);
 	}
 
@@ -195,7 +194,7 @@ public class Tournament
 			SavePlayerNum = -1;
 		}
 		TakePrize = false;
-		int num = IdField = (IdTribune = field);
+		IdField = (IdTribune = field);
 		IdBg = bg;
 		List<int> freeMulti = PersistenceData.Instance.SaveData.GetFreeMulti();
 		if (freeMulti.Count == 0)

@@ -59,21 +59,21 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 		{
 			// Weather ids start at 200 and USA ids at 300, so subtracting gives the list index.
 			// Only a next tournament that exists and is still locked gets opened.
-			int num = tourCurr.Id - 200;
-			if (Data.TourWeatherArr.Count - 1 > num && Data.TourWeatherArr[num + 1].Status == -1)
+			int weatherIndex = tourCurr.Id - 200;
+			if (Data.TourWeatherArr.Count - 1 > weatherIndex && Data.TourWeatherArr[weatherIndex + 1].Status == Tournament.T_LOCKED)
 			{
-				Data.TourWeatherArr[num + 1].Status = 0;
+				Data.TourWeatherArr[weatherIndex + 1].Status = 0;
 			}
 		}
 		else if (WeatherManager.IsUSA(tourCurr.Id))
 		{
-			int num2 = tourCurr.Id - 300;
-			if (Data.TourUSAArr.Count - 1 > num2 && Data.TourUSAArr[num2 + 1].Status == -1)
+			int usaIndex = tourCurr.Id - 300;
+			if (Data.TourUSAArr.Count - 1 > usaIndex && Data.TourUSAArr[usaIndex + 1].Status == Tournament.T_LOCKED)
 			{
-				Data.TourUSAArr[num2 + 1].Status = 0;
+				Data.TourUSAArr[usaIndex + 1].Status = 0;
 			}
 		}
-		else if (Data.TourArr.Count - 1 > tourCurr.Id && Data.TourArr[tourCurr.Id + 1].Status == -1)
+		else if (Data.TourArr.Count - 1 > tourCurr.Id && Data.TourArr[tourCurr.Id + 1].Status == Tournament.T_LOCKED)
 		{
 			Data.TourArr[tourCurr.Id + 1].Status = 0;
 		}
@@ -81,40 +81,40 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 
 	public bool GetUnlockTournametsToChallange()
 	{
-		int num = 0;
+		int mainCount = 0;
 		for (int i = 0; i < Data.TourArr.Count; i++)
 		{
-			if (Data.TourArr[i].Status != -1)
+			if (Data.TourArr[i].Status != Tournament.T_LOCKED)
 			{
-				num++;
+				mainCount++;
 			}
 		}
 		// Returns true when any single list reaches the limit; the counts are not summed.
-		if (num >= Declaration.CHALLENGE_TOUR_LIMIT)
+		if (mainCount >= Declaration.CHALLENGE_TOUR_LIMIT)
 		{
 			return true;
 		}
-		int num2 = 0;
+		int weatherCount = 0;
 		for (int j = 0; j < Data.TourWeatherArr.Count; j++)
 		{
-			if (Data.TourWeatherArr[j].Status != -1)
+			if (Data.TourWeatherArr[j].Status != Tournament.T_LOCKED)
 			{
-				num2++;
+				weatherCount++;
 			}
 		}
-		if (num2 >= Declaration.CHALLENGE_TOUR_LIMIT)
+		if (weatherCount >= Declaration.CHALLENGE_TOUR_LIMIT)
 		{
 			return true;
 		}
-		int num3 = 0;
+		int usaCount = 0;
 		for (int k = 0; k < Data.TourUSAArr.Count; k++)
 		{
-			if (Data.TourUSAArr[k].Status != -1)
+			if (Data.TourUSAArr[k].Status != Tournament.T_LOCKED)
 			{
-				num3++;
+				usaCount++;
 			}
 		}
-		if (num3 >= Declaration.CHALLENGE_TOUR_LIMIT)
+		if (usaCount >= Declaration.CHALLENGE_TOUR_LIMIT)
 		{
 			return true;
 		}
@@ -127,49 +127,49 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 	/// </summary>
 	public int GetUnlockTournamets(int season)
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < Data.TourArr.Count; i++)
 		{
-			if (Data.TourArr[i].Status != -1)
+			if (Data.TourArr[i].Status != Tournament.T_LOCKED)
 			{
-				num++;
+				count++;
 			}
 		}
 		if (season == 1)
 		{
-			return num;
+			return count;
 		}
 		if (season == 2)
 		{
-			num = 0;
+			count = 0;
 		}
 		for (int j = 0; j < Data.TourWeatherArr.Count; j++)
 		{
-			if (Data.TourWeatherArr[j].Status != -1)
+			if (Data.TourWeatherArr[j].Status != Tournament.T_LOCKED)
 			{
-				num++;
+				count++;
 			}
 		}
 		if (season == 2)
 		{
-			return num;
+			return count;
 		}
 		if (season == 3)
 		{
-			num = 0;
+			count = 0;
 		}
 		for (int k = 0; k < Data.TourUSAArr.Count; k++)
 		{
-			if (Data.TourUSAArr[k].Status != -1)
+			if (Data.TourUSAArr[k].Status != Tournament.T_LOCKED)
 			{
-				num++;
+				count++;
 			}
 		}
 		if (season == 3)
 		{
-			return num;
+			return count;
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -177,29 +177,29 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 	/// </summary>
 	public int GetUnlockTournametsRanking()
 	{
-		int num = 0;
+		int wonCount = 0;
 		for (int i = 0; i < Data.TourArr.Count; i++)
 		{
 			if (Data.TourArr[i].Status == 1)
 			{
-				num++;
+				wonCount++;
 			}
 		}
 		for (int j = 0; j < Data.TourWeatherArr.Count; j++)
 		{
 			if (Data.TourWeatherArr[j].Status == 1)
 			{
-				num++;
+				wonCount++;
 			}
 		}
 		for (int k = 0; k < Data.TourUSAArr.Count; k++)
 		{
 			if (Data.TourUSAArr[k].Status == 1)
 			{
-				num++;
+				wonCount++;
 			}
 		}
-		return num;
+		return wonCount;
 	}
 
 	private IEnumerator loadConfig()

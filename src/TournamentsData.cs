@@ -75,7 +75,7 @@ public class TournamentsData
 
 	private static List<Tournament> Season(List<Tournament> old, int season)
 	{
-		List<Tournament> list = new List<Tournament>();
+		List<Tournament> tours = new List<Tournament>();
 		for (int i = 0; i < Names[season].Length; i++)
 		{
 			int id = BaseIds[season] + i;
@@ -84,7 +84,7 @@ public class TournamentsData
 			{
 				t = new Tournament();
 				t.Id = id;
-				t.Status = (id == 0) ? 0 : -1;
+				t.Status = (id == 0) ? 0 : Tournament.T_LOCKED;
 			}
 			t.IdCup = i;
 			t.Name = Names[season][i];
@@ -99,9 +99,9 @@ public class TournamentsData
 			{
 				t.PlayerArr.Add(i + 4 * season + p);
 			}
-			list.Add(t);
+			tours.Add(t);
 		}
-		return list;
+		return tours;
 	}
 
 	public void Prepare()
