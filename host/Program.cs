@@ -37,9 +37,9 @@ public static class Program
 	// Runs one command; false on quit.
 	public static bool Run(string line)
 	{
-		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		string arg = line.Length > w[0].Length ? line.Substring(w[0].Length).Trim() : "";
-		switch (w[0])
+		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string arg = line.Length > words[0].Length ? line.Substring(words[0].Length).Trim() : "";
+		switch (words[0])
 		{
 			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "tap": Input.SimulateTouch(new Vector2(540, 960)); Engine.Step(); break;
@@ -51,7 +51,7 @@ public static class Program
 				Input.SimulateKey(arg.ToLower() == "back" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				Engine.Step(); Engine.Step(); break;
 			case "button": Input.SimulateButton(arg); Engine.Step(); break;
-			case "press": Press(w); Engine.Step(); break;
+			case "press": Press(words); Engine.Step(); break;
 			case "show": Show(arg); break;
 			case "pause": Engine.SendApplicationPause(true); Engine.SendApplicationFocus(false); Engine.Step(); break;
 			case "resume": Engine.SendApplicationPause(false); Engine.SendApplicationFocus(true); Engine.Step(); break;
@@ -62,15 +62,15 @@ public static class Program
 			case "invite": GooglePlayInvitationManager.SimulateInvitation(arg); Engine.Step(); break;
 			case "answer": AndroidDialog.SimulateAnswer(arg == "yes"); Engine.Step(); break;
 			case "quit": return false;
-			default: Console.WriteLine("unknown command: " + w[0]); break;
+			default: Console.WriteLine("unknown command: " + words[0]); break;
 		}
 		return true;
 	}
 
 	// press Type.Method [args]: the wired button's onClick, else the public method by reflection.
-	static void Press(string[] w)
+	static void Press(string[] words)
 	{
-		string name = w.Length > 1 ? w[1] : "";
+		string name = words.Length > 1 ? words[1] : "";
 		int dot = name.LastIndexOf('.');
 		string type = dot > 0 ? name.Substring(0, dot) : name, method = name.Substring(dot + 1);
 		// The UI camera switched to 2D events (the purchase overlay) hits none of the 3D UI: no touch gets through.
@@ -94,12 +94,12 @@ public static class Program
 			{
 				if (c == null || c.GetType().Name != type) continue;
 				MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == w.Length - 2);
+					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == words.Length - 2);
 				if (m == null) continue;
 				ParameterInfo[] ps = m.GetParameters();
-				object[] a = new object[ps.Length];
-				for (int i = 0; i < ps.Length; i++) a[i] = Parse(w[i + 2], ps[i].ParameterType);
-				m.Invoke(c, a);
+				object[] args = new object[ps.Length];
+				for (int i = 0; i < ps.Length; i++) args[i] = Parse(words[i + 2], ps[i].ParameterType);
+				m.Invoke(c, args);
 				return;
 			}
 		}

@@ -71,7 +71,7 @@ public static class Scenes
 		HashSet<string> wired = new HashSet<string>();
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (f.IsDefined(typeof(HideInInspector), true) || f.IsNotSerialized || f.GetValue(c) as object != null) continue;
+			if (f.IsDefined(typeof(HideInInspector), true) || f.IsNotSerialized || f.GetValue(c) != null) continue;
 			Type ft = f.FieldType;
 			object v = null;
 			if (ft == typeof(GameObject)) v = Go(f.Name, t);
@@ -81,9 +81,9 @@ public static class Scenes
 			{
 				UIButton b = (UIButton)Go(f.Name, t).AddComponent(ft);
 				b.gameObject.AddComponent<UI2DSprite>();
-				string m = f.Name.StartsWith("Btn") ? "Click" + f.Name.Substring(3) : null;
-				Wire(b, c, m);
-				wired.Add(m);
+				string method = f.Name.StartsWith("Btn") ? "Click" + f.Name.Substring(3) : null;
+				Wire(b, c, method);
+				wired.Add(method);
 				v = b;
 			}
 			else if (ft.Assembly == typeof(UIWidget).Assembly && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
@@ -101,10 +101,10 @@ public static class Scenes
 
 	static T Menu<T>(string name, Transform parent, MenuLogic logic) where T : MonoBehaviour
 	{
-		T s = Add<T>(name, parent);
-		MenuBase mb = s as MenuBase;
+		T menu = Add<T>(name, parent);
+		MenuBase mb = menu as MenuBase;
 		if (mb != null) mb.MenuLogic = logic;
-		return s;
+		return menu;
 	}
 
 	static void BuildSplash()
@@ -132,14 +132,14 @@ public static class Scenes
 		}
 	}
 
-	static T FromJson<T>(T obj, JsonElement e, JsonSerializerOptions o)
+	static T FromJson<T>(T target, JsonElement e, JsonSerializerOptions o)
 	{
 		foreach (JsonProperty p in e.EnumerateObject())
 		{
 			FieldInfo f = typeof(T).GetField(p.Name);
-			if (f != null) f.SetValue(obj, p.Value.Deserialize(f.FieldType, o));
+			if (f != null) f.SetValue(target, p.Value.Deserialize(f.FieldType, o));
 		}
-		return obj;
+		return target;
 	}
 
 	static Sprite[] Sprites(int n)

@@ -72,10 +72,10 @@ namespace UnityEngine
 			foreach (var c in src.components)
 			{
 				if (c is Transform) continue;
-				var n = (Component)Activator.CreateInstance(c.GetType(), true);
-				n.gameObject = go;
-				go.components.Add(n);
-				map[c] = n;
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.gameObject = go;
+				go.components.Add(copy);
+				map[c] = copy;
 				pairs.Add(c);
 			}
 			foreach (var ch in src.transform.children)
@@ -100,16 +100,16 @@ namespace UnityEngine
 			if (v is Object o) return map.TryGetValue(o, out var c) ? c : v;
 			if (v is Array a)
 			{
-				var b = (Array)a.Clone();
+				var copy = (Array)a.Clone();
 				if (!a.GetType().GetElementType().IsPrimitive)
-					for (int i = 0; i < b.Length; i++) b.SetValue(Remap(a.GetValue(i), map), i);
-				return b;
+					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(a.GetValue(i), map), i);
+				return copy;
 			}
 			if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
 			{
-				var n = (IList)Activator.CreateInstance(v.GetType());
-				foreach (var x in l) n.Add(Remap(x, map));
-				return n;
+				var copy = (IList)Activator.CreateInstance(v.GetType());
+				foreach (var x in l) copy.Add(Remap(x, map));
+				return copy;
 			}
 			return v;
 		}
